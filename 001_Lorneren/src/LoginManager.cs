@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+
+// Login
+public class LoginManager : UI_Singleton<LoginManager>
+{
+}

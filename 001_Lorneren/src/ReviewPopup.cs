@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ReviewPopup : PopupUI {
+    public void onClick()
+    {
+        HideUI();
+    }
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class dhIndexScript : MonoBehaviour {
+	public int Index = -1;
+}

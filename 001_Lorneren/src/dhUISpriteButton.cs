@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class dhUISpriteButton : MonoBehaviour 
+{
+	public UIButton Button;
+	public UISprite Sprite;
+}

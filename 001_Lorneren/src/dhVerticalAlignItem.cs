@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class dhVerticalAlignItem : RHMonoBehaviour
+{
+	public float Height;
+}
