@@ -1,0 +1,2 @@
+// Stands in for the Unity engine (UnityEngine.dll): namespace marker until the engine stand-in lands.
+namespace UnityEngine { }
