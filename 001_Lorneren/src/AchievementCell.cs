@@ -4,15 +4,12 @@
  * Achievement.onReward, saves via AchievementManager, plays the Spine reward effect and fires the
  * callback so the owning popup can update.
  */
-using DG.Tweening;
 
-using HighlightingSystem;
 
 using Spine.Unity;
 
 using System;
 
-using Xproj;
 
 using Debug = UnityEngine.Debug;
 

@@ -107,7 +107,7 @@ public class AchievementManager : DH_Singleton<AchievementManager>
     /// <summary>
     /// 업적 카운팅.
     /// </summary>
-    public void AddAchievementValue(AchievementType type, int value, int targetID)
+    public void AddAchievementValue(AchievementType type, int value, int targetID = 0)
     {
         for (int i = 0; i < m_achievements.Count; i++)
         {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Lorneren;
-using Lorneren.Runtime;
 using JsonObject = MiniJSON.Json;
 
 public class AdvertisementTable : DataTable

@@ -50,7 +50,7 @@ public class Aes
     }
 
     // 加密
-    public static byte[] Encrypt(byte[] textToEncrypt, Type type)
+    public static byte[] Encrypt(byte[] textToEncrypt, Type type = Type.Default)
     {
         if (type == Type.None)
         {

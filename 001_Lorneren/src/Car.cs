@@ -3,16 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 
-public enum CarStatus
-{
-	Wait,
-	Ready,
-	StartFrame,
-	Run,
-	Finish,
-}
-
-
 public class Car : Nullable
 {
 	CarStatus m_status = CarStatus.Wait;

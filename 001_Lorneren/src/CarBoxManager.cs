@@ -67,7 +67,7 @@ public class CarBoxManager : DH_Singleton<CarBoxManager>
         PlayerPrefs.SetString(Config.SAVE_DROP_CAR_BOX_TIME_KEY, m_dropCarBoxTime.ToString());
     }
 
-    public bool AddCarBox(CarBoxData carBoxData, GarageType garageType, int slotIndex = -1)
+    public bool AddCarBox(CarBoxData carBoxData, GarageType garageType = GarageType.Normal, int slotIndex = -1)
     {
         var s = -1;
         if (-1 >= slotIndex)

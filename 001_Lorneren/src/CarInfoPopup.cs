@@ -36,7 +36,7 @@ public class CarInfoPopup : PopupUI
         if (m_data && m_data.isViewUnlockUI)
         {
             var popupData = new UnlockCarInfoPopupData(!m_data.Car || !m_data.Car.Data ? m_data.CarData : m_data.Car.Data);
-            var popup = PopupUI.ShowPopup(!m_data.Car || !m_data.Car.Data || m_data.Car.Data.TeamID != (int)Team.Real ? PopupType.UNLOCK_CAR_INFO : PopupType.UNLOCK_EVENT_CAR_INFO, popupData, null, null, true);
+            var popup = PopupUI.ShowPopup(!m_data.Car || !m_data.Car.Data || m_data.Car.Data.TeamID != (int)Team.Real ? PopupType.UnlockCarInfoPopup : PopupType.UnlockNotTrackCarInfoPopup, popupData, null, null, true);
             popup.onDestoryCallback = () =>
             {
                 MRUtil.ShowTimeAttackOpenPopup();
@@ -63,7 +63,7 @@ public class CarInfoPopupData : PopupData
         this.isViewUnlockUI = isViewUnlockUI;
     }
 
-    public CarInfoPopupData(Car car, bool isViewUnlockUI)
+    public CarInfoPopupData(Car car, bool isViewUnlockUI = false)
     {
         this.Car = car;
         this.isViewUnlockUI = isViewUnlockUI;

@@ -475,7 +475,7 @@ public class CarManager : DH_Singleton<CarManager>
 		
 		for(int i=0; i<m_cars.Count; i++)
 		{
-			if(10 > m_cars[i].Data.id && GarageType.Normal == m_cars[i].Data.Type && CommonStatus.Wait != m_cars[i].Status)
+			if(10 > m_cars[i].Data.id && GarageType.Normal == m_cars[i].Data.Type && CarStatus.Wait == m_cars[i].Status)
 			{
 				if(countInType.ContainsKey(m_cars[i].Data.id))
 				{

@@ -136,7 +136,7 @@ public class CarObject : RHMonoBehaviour
 		}
 	}
 	
-	public void PlayBezierFollow(TrackObject track, int goalCount, Action<int> onChangeRoute, int trackRoute = 0, int trackRouteIndex = 0)
+	public void PlayBezierFollow(TrackObject track, int goalCount, Action<int> onChangeRoute = null, int trackRoute = 0, int trackRouteIndex = 0)
 	{
 		m_goalCount				= goalCount;
 		FinishLap				= 1 >= goalCount;

@@ -47,7 +47,7 @@ public class CarTable : DataTable
         return null;
     }
 
-    public static List<CarData> GetDataWithGarageType(GarageType type, bool collectView)
+    public static List<CarData> GetDataWithGarageType(GarageType type, bool collectView = true)
     {
         List<CarData> list = new List<CarData>();
         for (int i = 0; i < Datas.Count; i++)

@@ -6,7 +6,6 @@
  * car.
  */
 using UnityEngine;
-using DarkTonic.MasterAudio;
 
 public class CharacterInfoPopup : PopupUI
 {

@@ -3,7 +3,6 @@
  * and Select and Unselect toggle the highlight object.
  */
 using UnityEngine;
-using DarkTonic.MasterAudio;
 
 public class CheckBoxItem : MonoBehaviour
 {

@@ -141,17 +141,17 @@ public static class Easing
     {
         public static float EaseIn(double s)
         {
-            return (float)Math.Sin(s * MathHelper.PIOver2 - MathHelper.PIOver2) + 1;
+            return (float)Math.Sin(s * MathHelper.HalfPi - MathHelper.HalfPi) + 1;
         }
 
         public static float EaseInOut(double s)
         {
-            return (float)(Math.Sin(s * MathHelper.Pi - MathHelper.PIOver2) + 1) / 2;
+            return (float)(Math.Sin(s * MathHelper.Pi - MathHelper.HalfPi) + 1) / 2;
         }
 
         public static float EaseOut(double s)
         {
-            return (float)Math.Sin(s * MathHelper.PIOver2);
+            return (float)Math.Sin(s * MathHelper.HalfPi);
         }
     }
 

@@ -6,10 +6,17 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Lorneren;
-using SimpleJSON;
 
 public class FaqTable : DataTable
 {
+    /// <summary>
+    /// Faq row ids asked for by name.
+    /// </summary>
+    public static class FAQ_ID
+    {
+        public const int GEM = 30;
+    }
+
     /// <summary>
     /// Static, so it is shared by every instance and grows across repeated inserts.
     /// </summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Xproj.Data;
 
 public class FinishEffectManager : UI_Singleton<FinishEffectManager>
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Xproj.Data;
 using VoxelBusters.DesignPatterns;
 
 public class GameLayer : UI_Singleton<GameLayer>

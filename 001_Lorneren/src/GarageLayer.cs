@@ -12,7 +12,7 @@ public class GarageLayer : RHMonoBehaviour
 
     public GarageType GarageType = GarageType.None;
 
-    public void Show(bool animation)
+    public void Show(bool animation = false)
     {
         this.cacheGameObject.SetActive(true);
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 
 // Login
 public class LoginManager : UI_Singleton<LoginManager>

@@ -395,7 +395,7 @@ public class MRUser : DH_Singleton<MRUser> {
         return 0;
     }
 
-    public void AddGarageSlot(GarageType type, int teamID, bool isFree = true) {
+    public void AddGarageSlot(GarageType type, int teamID = 0, bool isFree = true) {
         if (GarageType.Normal == type && GarageNormalSlotCount < Config.MAX_GARAGE_SLOT_COUNT) {
             GarageNormalSlotCount++;
         }

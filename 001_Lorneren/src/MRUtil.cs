@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using DH;
 
 public class MRUtil {
 	public static bool isShowAd = false;
@@ -19,7 +18,7 @@ public class MRUtil {
 			sp.atlas = ResourcesManager.LoadAtlas(m_carSpriteAtlas[atlasNum]);
 		}
 	}
-	public static string GetWealthIcon(WealthType type, int id) 
+	public static string GetWealthIcon(WealthType type, int id = 0) 
 	{
 		switch(type)
 		{
@@ -748,7 +747,7 @@ public class MRUtil {
 
 	public static void ShowPvpRankingPopup()
 	{
-		DH.DH_Singleton<PvpManager>.Instance.GetPvpRanking(() => {
+		DH_Singleton<PvpManager>.Instance.GetPvpRanking(() => {
 			PopupUI.ShowPopup(PopupType.PvpRankingPopup);
 		});
 	}
@@ -815,7 +814,7 @@ public class MRUtil {
         }
         myinfo.Add("Cars", cars);
 
-        if (buffManager)
+        if (buffManager != null)
         {
             myinfo.Add("Buff", buffManager.GetJsonSaveData());
         }

@@ -21,7 +21,7 @@ public class PackageShopLayer : ShopLayer
             });
 
 			for ( int i = 0; i < datas.Count; i++ ) {
-                if (datas[i].PurchaseLimitType != PurchaseLimitType.Gold || DH_Singleton<ShopStorageManager>.Instance.Valid(datas[i])) {
+                if (datas[i].PurchaseLimitType != PurchaseLimitType.Account || DH_Singleton<ShopStorageManager>.Instance.Valid(datas[i])) {
                     PackageShopCell cell = Util.CreateObject<PackageShopCell>(m_gird.cacheTransform, m_packageCellItems[(int)datas[i].CellType]);
                     if (cell) {
                         cell.Show(datas[i]);

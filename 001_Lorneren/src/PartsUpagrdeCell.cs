@@ -99,7 +99,7 @@ public class PartsUpagrdeCell : MonoBehaviour
         if (!m_buff) return;
 
         // Use returning false means the price could not be paid; the else branch then opens a shop
-        // prompt with gold or cash text, whose confirm opens the generator shop tab and refreshes
+        // prompt with gold or cash text, whose confirm opens the shop on its Other tab and refreshes
         // this cell when that closes.
         bool enchant = Wealth.Instance.Use(m_buff.Data.WealthType, 0, m_buff.GetEnchantPrice());
 
@@ -134,7 +134,7 @@ public class PartsUpagrdeCell : MonoBehaviour
             PopupUI.ShowPopup(PopupType.ShopInducePopup, data
                 , () =>
                 {
-                    ShopPopupData shopData = new ShopPopupData(ShopTabMenu.Generator);
+                    ShopPopupData shopData = new ShopPopupData(ShopTabMenu.Other);
 
                     MRUtil.ShowShopPopup(shopData
                         , () =>

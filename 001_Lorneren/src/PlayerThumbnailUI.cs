@@ -2,8 +2,6 @@
  * Draws MRUser's level and experience on NGUI widgets, once in Init, then on each OnChangeExp
  * event until disabled.
  */
-using Xproj.Data;
-using Xproj.Data.Define;
 using UnityEngine;
 using UnityEngine.UI;
 

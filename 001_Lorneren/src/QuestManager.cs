@@ -83,7 +83,7 @@ public class QuestManager : DH_Singleton<QuestManager>
 	/// <param name="type">Type.</param>
 	/// <param name="value">Plus value.</param>
 	/// <param name="id">Target id.</param>
-	public void AddQuestValue(QuestType type, int value, int id)
+	public void AddQuestValue(QuestType type, int value, int id = 0)
 	{
 		if ( CurrentQuestData && CurrentQuestData.QuestType == type && CurrentQuestData.Goal > m_currentValue
 			&& (CurrentQuestData.TargetID == 0 || CurrentQuestData.TargetID == id)
@@ -111,7 +111,7 @@ public class QuestManager : DH_Singleton<QuestManager>
 			var data = RewardPoolTable.GetData ( CurrentQuestData.RewardPoolID );
 
 			if ( data ) {
-				MRUtil.ReceiveRewardPool ( data, 1, RecordType.Quest );
+				MRUtil.ReceiveRewardPool ( data, 1, 0 );
 
 				nextQuest ();
 

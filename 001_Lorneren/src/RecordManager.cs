@@ -29,7 +29,7 @@ public class RecordManager : DH_Singleton<RecordManager>
     /// <summary>
     /// 기록 추가
     /// </summary>
-    public void Add(RecordType type, int v)
+    public void Add(RecordType type, int v = 1)
     {
         if (m_dict.ContainsKey(type))
         {

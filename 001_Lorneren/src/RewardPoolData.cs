@@ -1,4 +1,3 @@
-using Lorneren.Runtime;
 /// <summary>
 /// 보상 풀 데이터
 /// </summary>

@@ -14,7 +14,7 @@ public class RewardPopupData : PopupData
     public CarData carData;
     public RewardPoolData Data;
 
-	public RewardPopupData(string desc, string icon, string value, bool isCar)
+	public RewardPopupData(string desc, string icon, string value, bool isCar = false)
 	{
 		this.desc = desc;
         this.icon = icon;

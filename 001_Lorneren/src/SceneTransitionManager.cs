@@ -60,7 +60,7 @@ public class SceneTransitionManager : MonoBehaviour
         }
 	}
 	
-    public void Show(Action finishedCallback, bool isSpine)
+    public void Show(Action finishedCallback, bool isSpine = false)
     {
         UICamera.ValidTouch = false;
         m_callback = finishedCallback;
@@ -88,7 +88,7 @@ public class SceneTransitionManager : MonoBehaviour
         }
     }
 
-    public void Hide(Action finishedCallback)
+    public void Hide(Action finishedCallback = null)
     {
         UICamera.ValidTouch = true;
         m_callback = finishedCallback;

@@ -37,6 +37,9 @@ public class SoundManager : MonoBehaviour
 		btn_main,
 		bgm_title,
 		swim_basic,
+		wheel_out,
+		buy,
+		drone,
 		outofindex,
 	}
 

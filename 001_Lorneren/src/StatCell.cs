@@ -50,7 +50,7 @@ public class StatCell : MonoBehaviour
 
     private float nextValue;
 
-    public void Show(float value, float next, bool reset = true)
+    public void Show(float value, float next = 0.0f, bool reset = true)
     {
         m_isAnimation = true;
 

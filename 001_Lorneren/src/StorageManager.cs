@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Holoville.HOTween;
 using MiniJSON;
 
 public class StorageData : Nullable

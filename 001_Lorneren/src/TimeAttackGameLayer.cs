@@ -525,7 +525,7 @@ public class TimeAttackGameLayer : UI_Singleton<TimeAttackGameLayer>
 
         int successGrade = m_currentTimeAttackLeagueData.CheckSuccessGrade(m_elapsedTime);
 
-        DH_Singleton<TimeAttackLeagueManager>.Instance.Finish(m_currentTimeAttackLeagueData.id, successGrade, successGrade > -1 ? CommonMissionStatus.Clear : CommonMissionStatus.Fail);
+        DH_Singleton<TimeAttackLeagueManager>.Instance.Finish(m_currentTimeAttackLeagueData.id, successGrade, successGrade > -1 ? CommonMissionStatus.Complete : CommonMissionStatus.Fail);
 
         Debug.Log(string.Format("Star {0}", successGrade));
 

@@ -84,7 +84,7 @@ public class TrackManager : DH_Singleton<TrackManager>
 		return null;
 	}
 	
-	public void AddTrackSlot(int trackID, bool isFree)
+	public void AddTrackSlot(int trackID, bool isFree = true)
 	{
 		Track track = GetTrack(trackID);
 		if(track && track.AddTrackSlot(isFree))

@@ -1,7 +1,5 @@
 using UnityEngine;
-using Lorneren.Utility;
 using Lorneren;
-using DragonDatas2;
 
 public class Tutorial5 : MonoBehaviour 
 {

@@ -1,7 +1,7 @@
 /// <summary>
 /// Declares the game's shared enumerations for quests and achievements, popups, prices and rewards,
-/// shops, scenes, cars and other game states. None of the members has an explicit value, so each
-/// one's integer value is its position in its enum, starting at zero. Adding a member anywhere
+/// shops, scenes, cars and other game states. Only Team.Real has an explicit value; every other
+/// member's integer value is its position in its enum, starting at zero. Adding a member anywhere
 /// except the end shifts the value of every later member. Several enums end with a None member,
 /// which takes the highest value in its enum.
 /// </summary>
@@ -58,10 +58,15 @@ public enum CarStatsType
     Random
 }
 
+/// <summary>
+/// Play must stay first: DragObject merges or swaps only onto a car whose Status is not
+/// default(CarStatus), that is, not racing.
+/// </summary>
 public enum CarStatus
 {
     Play,
-    Wait
+    Wait,
+    Limit,
 }
 
 /// <summary>
@@ -108,6 +113,17 @@ public enum ContinentCode
     EU,
     SA,
     None
+}
+
+public enum EasingType
+{
+    Step,
+    Linear,
+    Sine,
+    Quadratic,
+    Cubic,
+    Quartic,
+    Quintic,
 }
 
 public enum Elemental
@@ -257,10 +273,15 @@ public enum QuestType
     DroneTouch,
     TrackFinish,
 }
+/// <summary>
+/// PvpRankingRewardTable takes rows whose two operators are both Nothing as plain rank ranges for
+/// the top 100.
+/// </summary>
 public enum RankOperator
 {
     Fixed,
     Percent,
+    Nothing,
 }
 
 public enum RecordType
@@ -335,3 +356,137 @@ public enum SkillDescType
     TriggerIncrease,
     None
 };
+
+/// <summary>
+/// Parsed by name from the Buffs, Skills and Teams tables and saved by name, so the names matter
+/// and the order does not.
+/// </summary>
+public enum SkillType
+{
+    // Parts and other buffs
+    Gear,
+    Bearing,
+    Motor,
+    Battery,
+    NeutalTrackResistance,
+    OffroadTrackResistance,
+    IceTrackResistance,
+    AutoFusion,
+    CarPurchaseTierUp,
+    DoubleEvolutionFusion,
+    RareBoxRateUp,
+    OfflineRewardRateUp,
+    StandbyModeRewardRateUp,
+    // Car skills
+    SpeedUpStraight,
+    SpeedUpCornering,
+    SpeedUpEarthTrack,
+    SpeedUpIceTrack,
+    BlueFlame,
+    ThunderStorm,
+    Dash,
+    Warp,
+    Phoenix,
+    Dragon,
+    TransformationBall,
+    CloneTechnique,
+    IdleState,
+    IncreaseGold,
+    // Team buffs
+    TeamSpeedUp,
+    TeamSpeedUpStraight,
+    TeamSpeedUpCornering,
+    TeamIncreaseGold,
+    TeamIncreaseTeamBadge,
+    None,
+}
+
+/// <summary>
+/// StorageManager saves the type as an int, so Car stays 0 and CarBox 1.
+/// </summary>
+public enum StorageType
+{
+    Car,
+    CarBox,
+}
+
+/// <summary>
+/// CarInfoPopup opens the not-track unlock popup for cars of this team. The value is an
+/// assumption: the team without a track of its own is taken to be Config.CONST_NIGHTMARE_TEAM_ID.
+/// </summary>
+public enum Team
+{
+    Real = 5,
+}
+
+public enum TimeBuffType
+{
+    Speed,
+    DoubleGold,
+    QuickMerge,
+}
+
+public enum TrackBuffType
+{
+    None,
+    AllRandom,
+}
+
+/// <summary>
+/// TrackEffectManger creates one prefab per value 0..20 from its serialized array and indexes it
+/// by (int)type, so CarStart is 0, there are exactly 21 effects before None, and their order must
+/// match that array.
+/// </summary>
+public enum TrackEffectType
+{
+    CarStart,
+    CarFireDust,
+    CarEarthDust,
+    CarFireBooster,
+    CarIce,
+    SmokeEffect,
+    SmokeBoomEffect,
+    MusicalNote,
+    Phoenix,
+    DustBoom,
+    CloneTechnique,
+    StrikeEffect,
+    BallEffect,
+    CoinEffect,
+    TemptationEffect,
+    WarpEffect,
+    DragonEffect,
+    BlueFlameEffect,
+    ThunderStormEffect,
+    NightMareSmokeEffectObject,
+    TimeAttackMyCar,
+    None,
+}
+
+public enum UpgradeTab
+{
+    Parts,
+    Other,
+}
+
+/// <summary>
+/// Serialized in the effect prefabs; Bottom is the field default and stays 0.
+/// </summary>
+public enum VAnchor
+{
+    Bottom,
+    Center,
+}
+
+/// <summary>
+/// BuffData reads 0 as gold and 1 as donut, so Gold is 0 and Dia 1.
+/// </summary>
+public enum WealthType
+{
+    Gold,
+    Dia,
+    TeamBadge,
+    TimeAttackTicket,
+    PvpTicket,
+    Gem,
+}

@@ -1,4 +1,3 @@
-using Beltavik.Debugging;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

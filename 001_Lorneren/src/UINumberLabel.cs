@@ -1,5 +1,4 @@
 using UnityEngine;
-using Beltavik.Debugging;
 
 public class UINumberLabel : MonoBehaviour {
 	public enum LabelAlign{

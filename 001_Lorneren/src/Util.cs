@@ -1052,7 +1052,7 @@ public class Util
 	/// <summary>
 	/// try create GameObject
 	/// </summary>
-	public static T CreateObject<T>(Transform parent, GameObject item, List<T> list) where T : class {
+	public static T CreateObject<T>(Transform parent, GameObject item, List<T> list = null) where T : class {
 		if( parent && item ) {
 			GameObject go = UnityEngine.Object.Instantiate( item ) as GameObject;
 			if( go != null ) {

@@ -88,7 +88,7 @@ namespace Lorneren
 
                 data.Append("\"patchType\":\"");
                 // The type is written as the enum member's name, and Import hands that same string
-                // back to Util.Parse<AssetType>.
+                // back to Util.Parse<AssetManager.AssetType>.
                 data.Append(info.patchType.ToString());
                 data.Append("\",");
                 data.Append("\"name\":\"");
@@ -121,7 +121,7 @@ namespace Lorneren
         /// Name, url and version come from the object, but the type comes from the caller, because
         /// the old layout stores no type field.
         /// </summary>
-        public PatchInfo ConvertPatchInfo(AssetType assetType, JSONObject data)
+        public PatchInfo ConvertPatchInfo(AssetManager.AssetType assetType, JSONObject data)
         {
             PatchInfo pInfo = new PatchInfo
             {
@@ -152,7 +152,7 @@ namespace Lorneren
                 {
                     for (int i = 0; i < patchInfoList.Count; ++i)
                     {
-                        info = ConvertPatchInfo(Util.Parse<AssetType>(patchInfoList[i].GetString("patchType")), patchInfoList[i]);
+                        info = ConvertPatchInfo(Util.Parse<AssetManager.AssetType>(patchInfoList[i].GetString("patchType")), patchInfoList[i]);
                         patchInfos.Add(info.name, info);
                         Debug.Log(info.name);
                     }
@@ -170,7 +170,7 @@ namespace Lorneren
                         // Entries under entityVersions become Table pieces and entries under
                         // assetVersions become AssetBundle pieces; both share one name key space,
                         // so a table and a bundle with the same name make the second Add throw.
-                        info = ConvertPatchInfo(AssetType.Table, entityList[i]);
+                        info = ConvertPatchInfo(AssetManager.AssetType.Table, entityList[i]);
                         patchInfos.Add(info.name, info);
                     }
                 }
@@ -182,7 +182,7 @@ namespace Lorneren
                 {
                     for (int i = 0; i < assetbundle.Count; ++i)
                     {
-                        info = ConvertPatchInfo(AssetType.AssetBundle, assetbundle[i]);
+                        info = ConvertPatchInfo(AssetManager.AssetType.AssetBundle, assetbundle[i]);
                         patchInfos.Add(info.name, info);
                     }
                 }
