@@ -3,8 +3,11 @@
 // given seconds of game time. Exit code 1 when the game logged an exception.
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Globalization;
+using System.Threading;
 using UnityEngine;
+using Debug = UnityEngine.Debug;
 using UnityEngine.SceneManagement;
 
 static class Program
@@ -33,7 +36,17 @@ static class Program
                 Debug.LogError("No scene named " + name);
         };
         SceneManager.LoadScene(firstScene);
-        StandIn.Run(seconds);
+        // frames keep pace with the wall clock, as the engine's do: the game times buffs,
+        // boxes and rewards by DateTime.Now
+        const float frameTime = 1f / 30f;
+        var clock = Stopwatch.StartNew();
+        for (float t = 0; t < seconds && !StandIn.QuitRequested; t += frameTime)
+        {
+            StandIn.Step(frameTime);
+            int ahead = (int)((t + frameTime) * 1000 - clock.ElapsedMilliseconds);
+            if (ahead > 0)
+                Thread.Sleep(ahead);
+        }
         StandIn.Quit();
         return StandIn.ExceptionCount == 0 ? 0 : 1;
     }

@@ -1,6 +1,6 @@
 /*
  * Base of the UI objects that exist once per scene. Instance is looked up lazily: the live object
- * of type T is found in the scene, or a GameObject carrying T is made when there is none; while
+ * of type T is found in the scene, or made from its prefab when there is none; while
  * the application is quitting it gives null, so nothing new is made during shutdown.
  */
 using UnityEngine;
@@ -22,7 +22,9 @@ public class UI_Singleton<T> : RHMonoBehaviour where T : MonoBehaviour
 
 				if (s_instance == null)
 				{
-					s_instance = new GameObject(typeof(T).Name).AddComponent<T>();
+					// not in the scene: made from its prefab, as SceneTransitionManager is
+					GameObject prefab = ResourcesManager.LoadAsset<GameObject>(AssetManager.AssetBundleType.Prefab, typeof(T).Name);
+					s_instance = prefab ? (Instantiate(prefab) as GameObject).GetComponent<T>() : new GameObject(typeof(T).Name).AddComponent<T>();
 				}
 			}
 

@@ -56,6 +56,7 @@ namespace UnityEngine
 			var c = (Component)Activator.CreateInstance(componentType, true);
 			c.m_gameObject = this;
 			m_components.Add(c);
+			StandIn.EmptyCollections(c);
 			StandIn.Added(c);
 			return c;
 		}

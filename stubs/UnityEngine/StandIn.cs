@@ -589,6 +589,22 @@ namespace UnityEngine
 
 		// ---- placeholders for serialized fields no scene or prefab data fills ----
 
+		// as Unity's serializer does on every AddComponent: serialized arrays and lists start empty
+		internal static void EmptyCollections(Component c)
+		{
+			for (Type t = c.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(Declared))
+				{
+					if (!IsSerialized(f) || f.GetValue(c) != null)
+						continue;
+					Type type = f.FieldType;
+					if (type.IsArray)
+						f.SetValue(c, Array.CreateInstance(type.GetElementType(), 0));
+					else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+						f.SetValue(c, Activator.CreateInstance(type));
+				}
+		}
+
 		static void Fill(Component c, List<Type> chain)
 		{
 			chain.Add(c.GetType());
@@ -599,11 +615,7 @@ namespace UnityEngine
 						continue;
 					Type type = f.FieldType;
 					object value = null;
-					if (type.IsArray)
-						value = Array.CreateInstance(type.GetElementType(), 0);
-					else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
-						value = Activator.CreateInstance(type);
-					else if (type == typeof(GameObject))
+					if (type == typeof(GameObject))
 						value = Child(c, f.Name);
 					else if (type == typeof(Transform))
 						value = Child(c, f.Name).transform;
