@@ -95,7 +95,7 @@ public class CarBoxManager : DH_Singleton<CarBoxManager>
             }
         }
 
-        if (carBoxData && carBoxData.BoxType > BoxType.None)
+        if (carBoxData && carBoxData.BoxType != BoxType.None)
         {
             StorageManager.Instance.EnqueueStorageData(new StorageData(StorageType.CarBox, null, carBox));
         }

@@ -486,7 +486,7 @@ public class MRUtil {
 		
         result.Add("SAVE_PVP_OPEN_KEY", PlayerPrefs.GetInt(Config.SAVE_PVP_OPEN_KEY, 0));
 		result.Add("SAVE_PVP_ENTER_KEY", PlayerPrefs.GetInt(Config.SAVE_PVP_ENTER_KEY, 0));
-        result.Add("SAVE_GAIN_GOLD_PER_SEC", PlayerPrefs.GetString(Config.SAVE_GAIN_GOLD_PER_SEC));
+        result.Add("SAVE_GAIN_GOLD_PER_SEC", PlayerPrefs.GetFloat(Config.SAVE_GAIN_GOLD_PER_SEC, 0));
         result.Add("SAVE_GOLD_KEY", PlayerPrefs.GetString(Config.SAVE_GOLD_KEY));
         result.Add("SAVE_CASH_KEY", PlayerPrefs.GetString(Config.SAVE_CASH_KEY));
         result.Add("SAVE_TEAM_BADGE_KEY", PlayerPrefs.GetString(Config.SAVE_TEAM_BADGE_KEY));
@@ -497,7 +497,7 @@ public class MRUtil {
 		result.Add("SAVE_GEM_KEY", PlayerPrefs.GetString(Config.SAVE_GEM_KEY));
         result.Add("SAVE_CAR_KEY", PlayerPrefs.GetString(Config.SAVE_CAR_KEY));
         result.Add("SAVE_TRACK_KEY", PlayerPrefs.GetString(Config.SAVE_TRACK_KEY));
-        result.Add("SAVE_SELECT_TRACK_KEY", PlayerPrefs.GetString(Config.SAVE_SELECT_TRACK_KEY));
+        result.Add("SAVE_SELECT_TRACK_KEY", PlayerPrefs.GetInt(Config.SAVE_SELECT_TRACK_KEY, 1));
         result.Add("SAVE_CAR_BOX_KEY", PlayerPrefs.GetString(Config.SAVE_CAR_BOX_KEY));
         result.Add("SAVE_STORAGE_KEY", PlayerPrefs.GetString(Config.SAVE_STORAGE_KEY));
         result.Add("SAVE_DROP_CAR_BOX_TIME_KEY", PlayerPrefs.GetString(Config.SAVE_DROP_CAR_BOX_TIME_KEY));
@@ -572,7 +572,7 @@ public class MRUtil {
 			
 			if (data.ContainsKey("SAVE_PVP_ENTER_KEY"))
 				PlayerPrefs.SetInt(Config.SAVE_PVP_ENTER_KEY, (int)(long)data["SAVE_PVP_ENTER_KEY"]);
-            PlayerPrefs.SetString(Config.SAVE_GAIN_GOLD_PER_SEC, (string)data["SAVE_GAIN_GOLD_PER_SEC"]);
+            PlayerPrefs.SetFloat(Config.SAVE_GAIN_GOLD_PER_SEC, Convert.ToSingle(data["SAVE_GAIN_GOLD_PER_SEC"]));
             PlayerPrefs.SetString(Config.SAVE_GOLD_KEY, (string)data["SAVE_GOLD_KEY"]);
             PlayerPrefs.SetString(Config.SAVE_CASH_KEY, (string)data["SAVE_CASH_KEY"]);
             PlayerPrefs.SetString(Config.SAVE_TEAM_BADGE_KEY, (string)data["SAVE_TEAM_BADGE_KEY"]);
@@ -591,7 +591,7 @@ public class MRUtil {
 
 			PlayerPrefs.SetString(Config.SAVE_CAR_KEY, (string)data["SAVE_CAR_KEY"]);
             PlayerPrefs.SetString(Config.SAVE_TRACK_KEY, (string)data["SAVE_TRACK_KEY"]);
-            PlayerPrefs.SetString(Config.SAVE_SELECT_TRACK_KEY, (string)data["SAVE_SELECT_TRACK_KEY"]);
+            PlayerPrefs.SetInt(Config.SAVE_SELECT_TRACK_KEY, (int)(long)data["SAVE_SELECT_TRACK_KEY"]);
             PlayerPrefs.SetString(Config.SAVE_CAR_BOX_KEY, (string)data["SAVE_CAR_BOX_KEY"]);
             PlayerPrefs.SetString(Config.SAVE_STORAGE_KEY, (string)data["SAVE_STORAGE_KEY"]);
             PlayerPrefs.SetString(Config.SAVE_DROP_CAR_BOX_TIME_KEY, (string)data["SAVE_DROP_CAR_BOX_TIME_KEY"]);
@@ -891,7 +891,7 @@ public class MRUtil {
 		for (int i=0;i<PvpNpcTable.Datas.Count;++i)
 		{
 			var value = new Dictionary<string, object>();
-			value.Add("uid", string.Format("PvpNpc__{0}", i));
+			value.Add("uid", string.Format("PvpNpc_{0}", i));
 			value.Add("nickName", PvpNpcTable.Datas[i].Nickname);
 			value.Add("pvpInfo", CreatePvpNpcPvpInfo(PvpNpcTable.Datas[i]));
 			value.Add("score", PvpNpcTable.Datas[i].Trophy);

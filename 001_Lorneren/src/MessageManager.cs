@@ -2,8 +2,9 @@
  * The inbox. With no message server (Config.USE_WWW is off and Config has no message URL) the
  * inbox is the list of message objects kept on this device as one JSON array in PlayerPrefs, in
  * the layout Message reads (id, text, sender, itemType, itemId, itemValue, expireTime, accepted).
- * GetMessages reloads that list. Receiving a message pays its reward through MRUtil (an Item
- * through the item's reward pool) and stores it back marked accepted. The PvP season reward is the
+ * GetMessages reloads that list, leaving out messages whose time left (expireTime) has run out.
+ * Receiving a message pays its reward through MRUtil (an Item through the item's reward pool) and
+ * stores it back marked accepted. The PvP season reward is the
  * unaccepted message whose itemType is Config.PVP_REWARD_MESSAGE_ITEMTYPE; its rank and total ride
  * in itemId and itemValue, and PvpRankingRewardPopup pays its pool itself.
  */
@@ -103,10 +104,11 @@ public class MessageManager : DH_Singleton<MessageManager>
 		for (int i = 0; i < list.Count; ++i)
 		{
 			Dictionary<string, object> data = list[i] as Dictionary<string, object>;
-			if (data != null)
+			Message message = data == null ? null : new Message(new JSONObject(data));
+			if (message && TimeSpan.Zero < message.expireTime)
 			{
 				m_datas.Add(data);
-				m_messages.Add(new Message(new JSONObject(data)));
+				m_messages.Add(message);
 			}
 		}
 	}

@@ -4,7 +4,7 @@ public class Utils
 {
     public static System.DateTime GetWebTime()
     {
-        System.DateTime timeStampStartDate = new System.DateTime();
+        System.DateTime timeStampStartDate = System.DateTime.UtcNow;
         return timeStampStartDate.ToLocalTime();
     }
 

@@ -84,19 +84,23 @@ namespace UnityEngine
 				Step(frameTime);
 		}
 
-		// for tests: every object destroyed at once, scene and timers cleared, PlayerPrefs reloaded, Time at 0
+		// for tests: every scene object destroyed at once (with what their OnDisable/OnDestroy make meanwhile),
+		// timers cleared, PlayerPrefs reloaded, Time at 0; loaded prefabs are assets and stay, as in the engine
 		public static void Reset()
 		{
-			foreach (GameObject go in s_gameObjects.ToArray())
-				if (go.transform.m_parent is null)
+			for (int pass = 0; pass < 10; pass++)
+			{
+				GameObject[] roots = s_gameObjects.FindAll(go => !go.m_destroyed && go.transform.m_parent is null && !go.m_prefab).ToArray();
+				if (roots.Length == 0)
+					break;
+				foreach (GameObject go in roots)
 					DestroyNow(go);
-			s_gameObjects.Clear();
-			s_behaviours.Clear();
+			}
+			s_behaviours.RemoveAll(b => b.m_destroyed);
 			s_coroutines.Clear();
 			s_invokes.Clear();
 			s_destroyQueue.Clear();
 			s_pendingScene = null;
-			Resources.s_cache.Clear();
 			s_frame = 0;
 			s_fixedTime = 0f;
 			Time.time = Time.deltaTime = Time.unscaledTime = Time.unscaledDeltaTime = 0f;

@@ -1,0 +1,307 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// Shops and purchases, ads, upgrades, car guide and info, time attack, PvP, mailbox, notifications, standby.
+public class ShopAndModeTests : IDisposable
+{
+    static T Make<T>() where T : Component
+    {
+        return StandIn.CreateWithComponent(typeof(T), typeof(T).Name).GetComponent<T>();
+    }
+
+    // Between tests: ResourcesManager's own cache keeps prefabs that StandIn.Reset destroys, and a popup
+    // closed by a Reset may open others (CarInfoPopup does) that outlive it.
+    static void Clean()
+    {
+        foreach (MonoBehaviour ui in new MonoBehaviour[] { UI_Singleton<UIManager>.Instance, UI_Singleton<BadgeManager>.Instance, UI_Singleton<CasterManager>.Instance })
+            UnityEngine.Object.DestroyImmediate(ui.gameObject);
+        PopupUI.HideAllPopup();
+        ResourcesManager.cachedAsset.Clear();
+    }
+
+    public void Dispose() { Clean(); StandIn.Reset(); }
+
+    static void NewGame() { Clean(); TestGame.NewGame(); }
+
+    static void Restart() { Clean(); TestGame.Start(); }
+
+    static RecordManager Records { get { return DH_Singleton<RecordManager>.Instance; } }
+
+    [Fact]
+    public void RewardedAdOffAndroidAnswersNoAndGrantsNothing()
+    {
+        NewGame();
+        bool? answer = null;
+        UI_Singleton<AdvertisementManager>.Instance.ShowRewardBasedVideo(5, ok => answer = ok);
+        Assert.False(answer);
+
+        long gold = Wealth.Instance.Gold;
+        var cell = Make<OtherShopCell>();
+        cell.Show(ShopTable.GetData(2));   // free gold for an ad
+        cell.onClick();
+        Assert.Equal(gold, Wealth.Instance.Gold);
+        Assert.Equal(0, Records.Get(RecordType.WatchAD));
+
+        // a watched ad is recorded and kept
+        DH_Singleton<AdvertisementStorageManager>.Instance.WatchAd(5, 600);
+        Restart();
+        Assert.Equal(1, Records.Get(RecordType.WatchAD));
+    }
+
+    [Fact]
+    public void ShopSellsForDiamondsOnlyWhenPaid()
+    {
+        NewGame();
+        var cell = Make<OtherShopCell>();
+        cell.Show(ShopTable.GetData(1));   // gold bag: 20 diamonds for 5000 gold
+        long gold = Wealth.Instance.Gold;
+        Wealth.Instance.UseDiamond((int)Wealth.Instance.Diamond);
+        cell.onClick();
+        Assert.Equal(gold, Wealth.Instance.Gold);
+
+        Wealth.Instance.AddDiamond(25);
+        cell.onClick();
+        Assert.Equal(gold + 5000, Wealth.Instance.Gold);
+        Assert.Equal(5, Wealth.Instance.Diamond);
+    }
+
+    [Fact]
+    public void InAppPurchaseAnsweredUnpaidGivesNothingAndPaidOncePays()
+    {
+        NewGame();
+        ShopData pack = ShopTable.GetData(12);   // starter pack, once per account
+        var cell = Make<PackageShopCell>();
+        cell.Show(pack);
+        long gold = Wealth.Instance.Gold, dia = Wealth.Instance.Diamond;
+        cell.onClick();
+        Assert.Equal(gold, Wealth.Instance.Gold);
+        Assert.True(DH_Singleton<ShopStorageManager>.Instance.Valid(pack));
+
+        // the store's receipt check says paid: only this test makes it so
+        var billing = VoxelBusters.DesignPatterns.SingletonPattern<BillingManager>.Instance;
+        typeof(BillingManager).GetMethod("ReceiptDelegate", BindingFlags.Instance | BindingFlags.NonPublic)
+            .Invoke(billing, new object[] { true, new JSONObject(new Dictionary<string, object> { { "success", true } }) });
+        Assert.Equal(gold + 10000, Wealth.Instance.Gold);
+        Assert.Equal(dia + 100, Wealth.Instance.Diamond);
+
+        Restart();
+        Assert.False(DH_Singleton<ShopStorageManager>.Instance.Valid(pack));
+    }
+
+    [Fact]
+    public void UpgradesPayAndKeepTheirLevels()
+    {
+        NewGame();
+        var parts = Make<PartsUpagrdeCell>();
+        parts.Show(BuffManager.Instance.GetBuff(SkillType.Gear), 0);
+        parts.onClick();   // 500 gold
+        Assert.Equal(4500, Wealth.Instance.Gold);
+
+        DH_Singleton<CharacterManager>.Instance.AddCharacter(1);
+        Wealth.Instance.AddTeamBadge(1, 20);
+        var racer = Make<RacerUprageCell>();
+        racer.Show(CharacterTable.GetData(1), 0);
+        racer.onClickUpgrade();   // 1000 gold and 10 badges
+        Assert.Equal(3500, Wealth.Instance.Gold);
+
+        var team = Make<TeamUpgradeCell>();
+        team.Show(TeamTable.GetData(1), 0);
+        team.onClick();   // 10 badges
+        Assert.Equal(0, Wealth.Instance.GetTeamBadge(1));
+
+        var other = Make<OtherUpgradeCell>();
+        other.Show(BuffManager.Instance.GetBuff(SkillType.AutoFusion), 0);
+        Wealth.Instance.UseDiamond((int)Wealth.Instance.Diamond);
+        other.onClick();   // no diamonds: refused
+        DH_Singleton<MRUser>.Instance.AddGarageSlot(GarageType.Normal, 0, false);
+
+        Restart();
+        Assert.Equal(1, BuffManager.Instance.GetBuff(SkillType.Gear).EnchantLevel);
+        Assert.Equal(0, BuffManager.Instance.GetBuff(SkillType.AutoFusion).EnchantLevel);
+        Assert.Equal(1, DH_Singleton<CharacterManager>.Instance.GetCharacter(1).EnchantLevel);
+        Assert.Equal(1, DH_Singleton<TeamBuffManager>.Instance.GetTeamBuff(1).EnchantLevel);
+        Assert.Equal(6, DH_Singleton<MRUser>.Instance.GetGarageSlotCount(GarageType.Normal, 0));
+        Assert.Equal(3500, Wealth.Instance.Gold);
+    }
+
+    [Fact]
+    public void GarageSlotsStopAtTheMaximum()
+    {
+        NewGame();
+        for (int i = 0; i < 20; ++i)
+            DH_Singleton<MRUser>.Instance.AddGarageSlot(GarageType.Rare, 1, false);
+        Assert.Equal(Config.MAX_GARAGE_SLOT_COUNT, DH_Singleton<MRUser>.Instance.GetGarageSlotCount(GarageType.Rare, 1));
+    }
+
+    [Fact]
+    public void CarGuidePaysDiamondsOnceForACollectedCar()
+    {
+        NewGame();
+        DH_Singleton<CarManager>.Instance.AddCar(1, -1, true);
+        long dia = Wealth.Instance.Diamond + CarTable.GetData(1).CollectRewardDia;
+        Assert.False(Records.OnRewardCollectCar(CarTable.GetData(2)));   // not collected
+        Assert.True(Records.OnRewardCollectCar(CarTable.GetData(1)));
+        Assert.Equal(dia, Wealth.Instance.Diamond);
+
+        Restart();
+        Assert.False(Records.OnRewardCollectCar(CarTable.GetData(1)));
+        Assert.Equal(dia, Wealth.Instance.Diamond);
+    }
+
+    [Fact]
+    public void CarInfoPopupShowsTheCar()
+    {
+        NewGame();
+        Car car = DH_Singleton<CarManager>.Instance.AddCar(101, -1, true);
+        // the stand-in's sprites carry no atlas, which the icon needs: this layout goes without it
+        ResourcesManager.LoadAsset<GameObject>(AssetManager.AssetBundleType.Prefab, "MR/Popup/CarInfoPopup")
+            .GetComponent<CarInfoPopup>().m_carInfoUI.m_iconSprite = null;
+        var popup = (CarInfoPopup)PopupUI.ShowPopup(PopupType.CarInfoPopup, new CarInfoPopupData(car));
+        Assert.Equal("Blaze Runner", popup.m_carInfoUI.m_nameEngLabel.text);
+        Assert.Equal(SkillTable.GetData(car.Data.SkillID).name_eng, popup.m_carInfoUI.m_skillEngNameLabel.text);
+    }
+
+    [Fact]
+    public void TimeAttackFloorAdvancesOnAGradedFinish()
+    {
+        NewGame();
+        var league = DH_Singleton<TimeAttackLeagueManager>.Instance;
+        TimeAttackLeagueData floor = league.GetProgressFloorData();
+        Assert.Equal(1, floor.id);
+        Assert.Equal(-1, floor.CheckSuccessGrade(95f));   // slower than every goal time (90/75/60)
+        Assert.Equal(0, floor.CheckSuccessGrade(90f));
+        Assert.Equal(2, floor.CheckSuccessGrade(60f));
+
+        Assert.True(Wealth.Instance.UseTimeAttackTicket(1));
+        Assert.False(Wealth.Instance.UseTimeAttackTicket(1));
+        league.Add(new TimeAttackLeagueStorage(1, CommonMissionStatus.Progress, new List<int> { 101 }));
+        league.EnterTimeAttack();
+        league.Finish(1, -1, CommonMissionStatus.Fail);
+        Assert.Equal(1, league.GetProgressFloorData().id);
+        league.Finish(1, floor.CheckSuccessGrade(70f), CommonMissionStatus.Complete);
+
+        Restart();
+        Assert.Equal(2, league.GetProgressFloorData().id);
+        league.CalculateValidCars();
+        Assert.False(league.ValidCar(101));
+        Assert.Equal(0, Wealth.Instance.TimeAttackTicket);
+
+        Wealth.Instance.UseDiamond((int)Wealth.Instance.Diamond);
+        Assert.False(Wealth.Instance.ResetTimeAttackTicket());   // no diamonds
+        Wealth.Instance.AddDiamond(ConfigTable.TimeAttackTicketResetPrice);
+        Assert.True(Wealth.Instance.ResetTimeAttackTicket());
+        Assert.Equal(1, Wealth.Instance.TicketResetCount);
+    }
+
+    [Fact]
+    public void PvpInfoCarriesDecksBuffsAndRacers()
+    {
+        NewGame();
+        TeamBuff team;
+        var npc = MRUtil.DeserializePvpInfoB(MRUtil.CreatePvpNpcPvpInfo(PvpNpcTable.GetData(2)), true, out team);
+        Assert.Equal(new[] { 101, 201, 501 }, new[] { npc[0].Data.id, npc[1].Data.id, npc[2].Data.id });
+        Assert.Equal(5, npc[1].Character.EnchantLevel);
+        Assert.Equal(5, npc[0].BuffList.Buffs[SkillType.Gear].EnchantLevel);
+
+        DH_Singleton<CharacterManager>.Instance.AddCharacter(1);
+        DH_Singleton<CharacterManager>.Instance.AddCharacter(2);
+        var deck = new Dictionary<int, Car> { { 0, DH_Singleton<CarManager>.Instance.AddCar(101, -1, true) },
+            { 1, DH_Singleton<CarManager>.Instance.AddCar(102, -1, true) } };
+        TeamBuff mine = DH_Singleton<TeamBuffManager>.Instance.GetTeamBuff(1);
+        mine.SetSkillData(2);
+        var mirror = MRUtil.DeserializePvpInfoB(MRUtil.CreatePvpInfoB(deck, BuffManager.Instance, mine), true, out team);
+        Assert.Equal(102, mirror[1].Data.id);
+        Assert.True(mirror[1].isEnemy);
+        Assert.Equal(1, team.ID);
+        Assert.True(team.IsActive);
+    }
+
+    [Fact]
+    public void PvpTicketsRefillToTheCapAndAreSpent()
+    {
+        NewGame();
+        for (int i = 0; i < 10; ++i)
+            Wealth.Instance.RefreshPvpTicket();
+        Assert.Equal(Config.CONST_MAX_PVP_TICKET, Wealth.Instance.PvpTicket);
+        for (int i = 0; i < Config.CONST_MAX_PVP_TICKET; ++i)
+            Assert.True(Wealth.Instance.UsePvpTicket(1));   // the first use from full restarts the refill timer
+        Assert.False(Wealth.Instance.UsePvpTicket(1));
+
+        Restart();
+        Wealth.Instance.RefreshPvpTicket();
+        Assert.Equal(0, Wealth.Instance.PvpTicket);
+    }
+
+    [Fact]
+    public void MailboxPaysAMessageOnceAndDropsExpiredOnes()
+    {
+        NewGame();
+        PlayerPrefs.SetString("SAVE_MESSAGE_KEY", MiniJSON.Json.Serialize(new List<object> {
+            Mail(1, "Diamond", 30, "1/0/0/0"), Mail(2, "Diamond", 500, "0/0/0/0") }));
+        var mail = DH_Singleton<MessageManager>.Instance;
+        long dia = Wealth.Instance.Diamond;
+        mail.GetMessages(null);
+        Assert.Single(mail.Messages);
+        Assert.True(mail.isNew);
+
+        bool? paid = null;
+        mail.ReceiveMessage(mail.Messages[0], ok => paid = ok);
+        Assert.True(paid);
+        mail.ReceiveMessage(mail.Messages[0], ok => paid = ok);
+        Assert.False(paid);
+        Assert.Equal(dia + 30, Wealth.Instance.Diamond);
+
+        Restart();
+        mail.GetMessages(null);
+        Assert.False(mail.isNew);
+    }
+
+    static Dictionary<string, object> Mail(int id, string type, int value, string expire)
+    {
+        return new Dictionary<string, object> { { "id", id }, { "text", new List<object> { "hi" } }, { "sender", "GM" },
+            { "itemType", type }, { "itemId", 0 }, { "itemValue", value }, { "expireTime", expire }, { "accepted", false } };
+    }
+
+    [Fact]
+    public void PauseSchedulesDaytimeNotificationsAndResumeCancelsThem()
+    {
+        NewGame();
+        var service = VoxelBusters.NativePlugins.NPBinding.NotificationService;
+        Assert.NotNull(UI_Singleton<UIManager>.Instance);   // the UI root hears pause and resume
+        int expected = 0;
+        foreach (int hours in new[] { 6, 12 })
+        {
+            int hour = DateTime.Now.AddHours(hours).Hour;
+            if (10 < hour && hour < 21) expected++;
+        }
+        StandIn.Pause(true);
+        Assert.Equal(expected, service.ScheduledLocalNotifications.Count);
+        StandIn.Pause(false);
+        Assert.Empty(service.ScheduledLocalNotifications);
+
+        PlayerPrefsManager.SetServerPush(false);
+        StandIn.Pause(true);
+        PlayerPrefsManager.SetServerPush(true);
+        Assert.Empty(service.ScheduledLocalNotifications);
+    }
+
+    [Fact]
+    public void StandbyModeOpensAfterAnHourWithoutAction()
+    {
+        NewGame();
+        var standby = DH_Singleton<StandbyModeManager>.Instance;
+        UIManager ui = UI_Singleton<UIManager>.Instance;
+        ui.GoBackState();
+        StandIn.Step(3000f);
+        Assert.False(standby.IsStandbyMode);
+        ui.GoBackState();   // an action restarts the hour
+        StandIn.Step(1000f);
+        Assert.False(standby.IsStandbyMode);
+        StandIn.Step(2700f);
+        Assert.True(standby.IsStandbyMode);
+        Assert.IsType<StandbyModePopup>(PopupUI.popupStack[PopupUI.popupStack.Count - 1]);
+    }
+}
