@@ -35,7 +35,8 @@ public class UIBasicSprite : UIWidget
 
 public class UISprite : UIBasicSprite
 {
-	public UIAtlas atlas { get; set; }
+	[SerializeField] UIAtlas mAtlas;
+	public UIAtlas atlas { get { return mAtlas; } set { mAtlas = value; } }
 	public string spriteName { get; set; }
 
 	public UISpriteData GetAtlasSprite ()

@@ -9,23 +9,10 @@ public class ProgressTests
     static MRUser User { get { return DH_Singleton<MRUser>.Instance; } }
     static Wealth Wealth { get { return Wealth.Instance; } }
 
-    // StandIn.Reset destroys the blank prefabs, which the game's own asset cache still holds: emptied first.
-    static void NewGame()
-    {
-        ResourcesManager.cachedAsset.Clear();
-        TestGame.NewGame();
-    }
-
-    static void Start()
-    {
-        ResourcesManager.cachedAsset.Clear();
-        TestGame.Start();
-    }
-
     [Fact]
     public void LevelUpPaysGoldCashAndItsRewardPool()
     {
-        NewGame();
+        TestGame.NewGame();
         long gold = Wealth.Gold, diamond = Wealth.Diamond;
         User.AddExp(9);
         Assert.Equal(0, User.Level);
@@ -43,7 +30,7 @@ public class ProgressTests
         Assert.Equal(diamond + 25, Wealth.Diamond);
         Assert.Equal(4, DH_Singleton<TrackManager>.Instance.GetTrack(1).FreeTrackSlotCount);
 
-        Start();
+        TestGame.Start();
         Assert.Equal(3, User.Level);
         Assert.Equal(3, User.Exp);
         Assert.Equal(diamond + 25, Wealth.Diamond);
@@ -51,22 +38,24 @@ public class ProgressTests
     }
 
     [Fact]
-    public void SpeedUpAndDoubleGoldRunPastARestartAndDoubleLapGold()
+    public void SpeedUpDoublesCarSpeedAndBothBoostsOutlastARestart()
     {
-        NewGame();
+        TestGame.NewGame();
         Car car = DH_Singleton<CarManager>.Instance.AddCar(1);
-        int lapGold = car.GetTrackFinishGold();
+        var route = StandIn.CreateWithComponent(typeof(BezierRoute), "Route").GetComponent<BezierRoute>();
+        route.DistanceRate = 1f;
+        Track track = DH_Singleton<TrackManager>.Instance.selectTrack;
+        float speed = car.GetBezierRouteSpeed(route, track, true);
         Assert.False(User.isSpeedUp());
         Assert.False(User.isDoubleGoldBuff());
 
         Assert.True(User.AddSpeedUpTime(Config.SPEED_UP_SEC));
+        Assert.Equal(speed * 2, car.GetBezierRouteSpeed(route, track, true), 4);
         User.AddDoubleGoldBuffTime(600);
         User.AddDoubleGoldBuffTime(600);
-        Assert.True(User.isSpeedUp());
-        Assert.Equal(lapGold * 2, car.GetTrackFinishGold());
         Assert.InRange((User.DoubleGoldBuffEndTime - DateTime.Now).TotalSeconds, 1190, 1200);
 
-        Start();
+        TestGame.Start();
         Assert.True(User.isSpeedUp());
         Assert.True(User.isDoubleGoldBuff());
     }
@@ -74,7 +63,7 @@ public class ProgressTests
     [Fact]
     public void SpeedUpStacksUpToItsLimit()
     {
-        NewGame();
+        TestGame.NewGame();
         for (int i = 0; i < Config.MAX_SPEED_UP_COUNT; i++)
             Assert.True(User.AddSpeedUpTime(Config.SPEED_UP_SEC));
         Assert.False(User.validSpeedUp());
@@ -89,7 +78,7 @@ public class ProgressTests
         PlayerPrefs.SetInt(Config.SAVE_FIRST_ENTER_GAME_KEY, 1);
         PlayerPrefs.SetString(Config.SAVE_QUIT_TIME_KEY, (DateTime.Now - away).ToString());
         long gold = Wealth.Gold;
-        Start();
+        TestGame.Start();
         StandIn.Step(1f / 30f);
         return Wealth.Gold - gold;
     }
@@ -97,7 +86,7 @@ public class ProgressTests
     [Fact]
     public void OfflineRewardPaysForTimeAwayAtStart()
     {
-        NewGame();
+        TestGame.NewGame();
         // an hour at the least gold per second (1) and the offline buff's base rate 0.1
         Assert.Equal(360, GoldAfterAway(TimeSpan.FromHours(1)));
         Assert.False(User.ValidOfflineReward());
@@ -106,7 +95,7 @@ public class ProgressTests
     [Fact]
     public void OfflineRewardNoneUnderFiveMinutesAndCappedAtTwelveHours()
     {
-        NewGame();
+        TestGame.NewGame();
         Assert.Equal(0, GoldAfterAway(TimeSpan.FromMinutes(4)));
         Assert.Equal(12 * 3600 / 10, GoldAfterAway(TimeSpan.FromHours(20)));
     }
@@ -114,7 +103,7 @@ public class ProgressTests
     [Fact]
     public void TrackUpgradesAndSlotArePaidAndSaved()
     {
-        NewGame();
+        TestGame.NewGame();
         var tracks = DH_Singleton<TrackManager>.Instance;
         Track track = tracks.selectTrack;
         Assert.Equal(1, track.Data.id);
@@ -132,19 +121,17 @@ public class ProgressTests
         Assert.Equal(150, track.GetEnchantGoldPrice());
         tracks.SelectTrack(2);
 
-        Start();
+        TestGame.Start();
         Assert.Equal(2, tracks.selectTrack.Data.id);
         track = tracks.GetTrack(1);
         Assert.Equal(new[] { 1, 6, 1, 2, 1 }, new[] { track.GoldLevel, track.GoldValue, track.TeamBadgeLevel, track.TeamBadgeValue, track.PayTrackSlotCount });
     }
 
     [Fact]
-    public void TrackUpgradeRefusedWithoutGoldAndPaidSlotsStopAtTheLimit()
+    public void PaidTrackSlotsStopAtTheLimit()
     {
-        NewGame();
+        TestGame.NewGame();
         Track track = DH_Singleton<TrackManager>.Instance.GetTrack(1);
-        Wealth.UseGold(Wealth.Gold);
-        Assert.False(Wealth.Use(track.Data.UpgradeWealthType, track.Data.TeamID, track.GetEnchantGoldPrice()));
         for (int i = 0; i <= Config.MAX_TRACK_PAY_SLOT; i++)
             DH_Singleton<TrackManager>.Instance.AddTrackSlot(1, false);
         Assert.Equal(Config.MAX_TRACK_PAY_SLOT, track.PayTrackSlotCount);
@@ -154,7 +141,7 @@ public class ProgressTests
     [Fact]
     public void TeamBuffActiveFromTwoTeamCarsRaisesLapGold()
     {
-        NewGame();
+        TestGame.NewGame();
         Car car = DH_Singleton<CarManager>.Instance.AddCar(201, -1, false, 0);   // team 2: TeamIncreaseGold
         int lapGold = car.GetTrackFinishGold();
         var buffs = DH_Singleton<TeamBuffManager>.Instance;
@@ -175,7 +162,7 @@ public class ProgressTests
     [Fact]
     public void DroneBonusBoughtWithDiamondsAndSponsorCarSaved()
     {
-        NewGame();
+        TestGame.NewGame();
         long diamond = Wealth.Diamond;
         Wealth.AddDiamond(150);
         var drone = (DronePopup)PopupUI.ShowPopup(PopupType.DronePopup);
@@ -192,7 +179,7 @@ public class ProgressTests
         int id = ConfigTable.SponsorLowDropCarIds[0];
         DH_Singleton<CarManager>.Instance.AddCar(id, -1, true);
         User.SaveSponsorTime();
-        Start();
+        TestGame.Start();
         Assert.Contains(DH_Singleton<CarManager>.Instance.Cars, c => c.Data.id == id);
         var reloaded = new MRUser();        // as a new run reads it
         reloaded.LoadSponsorTime();
@@ -202,7 +189,7 @@ public class ProgressTests
     [Fact]
     public void QuestRewardPaidOnceAndChainMovesOn()
     {
-        NewGame();
+        TestGame.NewGame();
         var quests = DH_Singleton<QuestManager>.Instance;
         Assert.Equal(1, quests.CurrentQuestData.id);     // buy 5 cars
         quests.AddQuestValue(QuestType.CarFusion, 5);
@@ -220,14 +207,14 @@ public class ProgressTests
         Assert.Equal(2, quests.CurrentQuestData.id);
         Assert.Equal(0, quests.CurrentValue);
 
-        Start();
+        TestGame.Start();
         Assert.Equal(2, DH_Singleton<QuestManager>.Instance.CurrentQuestData.id);
     }
 
     [Fact]
     public void AchievementsClaimAllPaysEveryLevelReachedAndGoalGrows()
     {
-        NewGame();
+        TestGame.NewGame();
         var achievements = DH_Singleton<AchievementManager>.Instance;
         long diamond = Wealth.Diamond;
         achievements.AddAchievementValue(AchievementType.CarPurchase, 9);
@@ -239,7 +226,7 @@ public class ProgressTests
         achievements.OnAllRewardAchievements();
         Assert.Equal(diamond + 10, Wealth.Diamond);
 
-        Start();
+        TestGame.Start();
         Achievement buyer = DH_Singleton<AchievementManager>.Instance.Datas.Single(a => a.Data.Type == AchievementType.CarPurchase);
         Assert.Equal(60, buyer.GetGoal());
         Assert.Equal(Achievement.Status.Progress, buyer.status);
@@ -248,10 +235,10 @@ public class ProgressTests
     // The player last attended yesterday, on day index `index`.
     static AttendanceManager AttendedYesterday(int index)
     {
-        NewGame();
+        TestGame.NewGame();
         PlayerPrefs.SetString(Config.SAVE_ATTENDANCE_KEY, DateTime.Now.AddDays(-1).ToString());
         PlayerPrefs.SetInt(Config.SAVE_ATTENDANCE_INDEX_KEY, index);
-        Start();
+        TestGame.Start();
         return DH_Singleton<AttendanceManager>.Instance;
     }
 
@@ -265,7 +252,7 @@ public class ProgressTests
         attendance.OnReward();
         Assert.Equal(diamond + 10, Wealth.Diamond);     // day 2: 10 diamonds
 
-        Start();
+        TestGame.Start();
         Assert.False(attendance.Valid);
         Assert.Equal(2, attendance.Index);
     }

@@ -5,35 +5,19 @@ using UnityEngine;
 using Xunit;
 
 // Shops and purchases, ads, upgrades, car guide and info, time attack, PvP, mailbox, notifications, standby.
-public class ShopAndModeTests : IDisposable
+public class ShopAndModeTests
 {
     static T Make<T>() where T : Component
     {
         return StandIn.CreateWithComponent(typeof(T), typeof(T).Name).GetComponent<T>();
     }
 
-    // Between tests: ResourcesManager's own cache keeps prefabs that StandIn.Reset destroys, and a popup
-    // closed by a Reset may open others (CarInfoPopup does) that outlive it.
-    static void Clean()
-    {
-        foreach (MonoBehaviour ui in new MonoBehaviour[] { UI_Singleton<UIManager>.Instance, UI_Singleton<BadgeManager>.Instance, UI_Singleton<CasterManager>.Instance })
-            UnityEngine.Object.DestroyImmediate(ui.gameObject);
-        PopupUI.HideAllPopup();
-        ResourcesManager.cachedAsset.Clear();
-    }
-
-    public void Dispose() { Clean(); StandIn.Reset(); }
-
-    static void NewGame() { Clean(); TestGame.NewGame(); }
-
-    static void Restart() { Clean(); TestGame.Start(); }
-
     static RecordManager Records { get { return DH_Singleton<RecordManager>.Instance; } }
 
     [Fact]
     public void RewardedAdOffAndroidAnswersNoAndGrantsNothing()
     {
-        NewGame();
+        TestGame.NewGame();
         bool? answer = null;
         UI_Singleton<AdvertisementManager>.Instance.ShowRewardBasedVideo(5, ok => answer = ok);
         Assert.False(answer);
@@ -47,14 +31,14 @@ public class ShopAndModeTests : IDisposable
 
         // a watched ad is recorded and kept
         DH_Singleton<AdvertisementStorageManager>.Instance.WatchAd(5, 600);
-        Restart();
+        TestGame.Start();
         Assert.Equal(1, Records.Get(RecordType.WatchAD));
     }
 
     [Fact]
     public void ShopSellsForDiamondsOnlyWhenPaid()
     {
-        NewGame();
+        TestGame.NewGame();
         var cell = Make<OtherShopCell>();
         cell.Show(ShopTable.GetData(1));   // gold bag: 20 diamonds for 5000 gold
         long gold = Wealth.Instance.Gold;
@@ -71,7 +55,7 @@ public class ShopAndModeTests : IDisposable
     [Fact]
     public void InAppPurchaseAnsweredUnpaidGivesNothingAndPaidOncePays()
     {
-        NewGame();
+        TestGame.NewGame();
         ShopData pack = ShopTable.GetData(12);   // starter pack, once per account
         var cell = Make<PackageShopCell>();
         cell.Show(pack);
@@ -87,14 +71,14 @@ public class ShopAndModeTests : IDisposable
         Assert.Equal(gold + 10000, Wealth.Instance.Gold);
         Assert.Equal(dia + 100, Wealth.Instance.Diamond);
 
-        Restart();
+        TestGame.Start();
         Assert.False(DH_Singleton<ShopStorageManager>.Instance.Valid(pack));
     }
 
     [Fact]
     public void UpgradesPayAndKeepTheirLevels()
     {
-        NewGame();
+        TestGame.NewGame();
         var parts = Make<PartsUpagrdeCell>();
         parts.Show(BuffManager.Instance.GetBuff(SkillType.Gear), 0);
         parts.onClick();   // 500 gold
@@ -118,7 +102,7 @@ public class ShopAndModeTests : IDisposable
         other.onClick();   // no diamonds: refused
         DH_Singleton<MRUser>.Instance.AddGarageSlot(GarageType.Normal, 0, false);
 
-        Restart();
+        TestGame.Start();
         Assert.Equal(1, BuffManager.Instance.GetBuff(SkillType.Gear).EnchantLevel);
         Assert.Equal(0, BuffManager.Instance.GetBuff(SkillType.AutoFusion).EnchantLevel);
         Assert.Equal(1, DH_Singleton<CharacterManager>.Instance.GetCharacter(1).EnchantLevel);
@@ -130,7 +114,7 @@ public class ShopAndModeTests : IDisposable
     [Fact]
     public void GarageSlotsStopAtTheMaximum()
     {
-        NewGame();
+        TestGame.NewGame();
         for (int i = 0; i < 20; ++i)
             DH_Singleton<MRUser>.Instance.AddGarageSlot(GarageType.Rare, 1, false);
         Assert.Equal(Config.MAX_GARAGE_SLOT_COUNT, DH_Singleton<MRUser>.Instance.GetGarageSlotCount(GarageType.Rare, 1));
@@ -139,14 +123,14 @@ public class ShopAndModeTests : IDisposable
     [Fact]
     public void CarGuidePaysDiamondsOnceForACollectedCar()
     {
-        NewGame();
+        TestGame.NewGame();
         DH_Singleton<CarManager>.Instance.AddCar(1, -1, true);
         long dia = Wealth.Instance.Diamond + CarTable.GetData(1).CollectRewardDia;
         Assert.False(Records.OnRewardCollectCar(CarTable.GetData(2)));   // not collected
         Assert.True(Records.OnRewardCollectCar(CarTable.GetData(1)));
         Assert.Equal(dia, Wealth.Instance.Diamond);
 
-        Restart();
+        TestGame.Start();
         Assert.False(Records.OnRewardCollectCar(CarTable.GetData(1)));
         Assert.Equal(dia, Wealth.Instance.Diamond);
     }
@@ -154,11 +138,8 @@ public class ShopAndModeTests : IDisposable
     [Fact]
     public void CarInfoPopupShowsTheCar()
     {
-        NewGame();
+        TestGame.NewGame();
         Car car = DH_Singleton<CarManager>.Instance.AddCar(101, -1, true);
-        // the stand-in's sprites carry no atlas, which the icon needs: this layout goes without it
-        ResourcesManager.LoadAsset<GameObject>(AssetManager.AssetBundleType.Prefab, "MR/Popup/CarInfoPopup")
-            .GetComponent<CarInfoPopup>().m_carInfoUI.m_iconSprite = null;
         var popup = (CarInfoPopup)PopupUI.ShowPopup(PopupType.CarInfoPopup, new CarInfoPopupData(car));
         Assert.Equal("Blaze Runner", popup.m_carInfoUI.m_nameEngLabel.text);
         Assert.Equal(SkillTable.GetData(car.Data.SkillID).name_eng, popup.m_carInfoUI.m_skillEngNameLabel.text);
@@ -167,7 +148,7 @@ public class ShopAndModeTests : IDisposable
     [Fact]
     public void TimeAttackFloorAdvancesOnAGradedFinish()
     {
-        NewGame();
+        TestGame.NewGame();
         var league = DH_Singleton<TimeAttackLeagueManager>.Instance;
         TimeAttackLeagueData floor = league.GetProgressFloorData();
         Assert.Equal(1, floor.id);
@@ -183,7 +164,7 @@ public class ShopAndModeTests : IDisposable
         Assert.Equal(1, league.GetProgressFloorData().id);
         league.Finish(1, floor.CheckSuccessGrade(70f), CommonMissionStatus.Complete);
 
-        Restart();
+        TestGame.Start();
         Assert.Equal(2, league.GetProgressFloorData().id);
         league.CalculateValidCars();
         Assert.False(league.ValidCar(101));
@@ -199,7 +180,7 @@ public class ShopAndModeTests : IDisposable
     [Fact]
     public void PvpInfoCarriesDecksBuffsAndRacers()
     {
-        NewGame();
+        TestGame.NewGame();
         TeamBuff team;
         var npc = MRUtil.DeserializePvpInfoB(MRUtil.CreatePvpNpcPvpInfo(PvpNpcTable.GetData(2)), true, out team);
         Assert.Equal(new[] { 101, 201, 501 }, new[] { npc[0].Data.id, npc[1].Data.id, npc[2].Data.id });
@@ -222,7 +203,7 @@ public class ShopAndModeTests : IDisposable
     [Fact]
     public void PvpTicketsRefillToTheCapAndAreSpent()
     {
-        NewGame();
+        TestGame.NewGame();
         for (int i = 0; i < 10; ++i)
             Wealth.Instance.RefreshPvpTicket();
         Assert.Equal(Config.CONST_MAX_PVP_TICKET, Wealth.Instance.PvpTicket);
@@ -230,7 +211,7 @@ public class ShopAndModeTests : IDisposable
             Assert.True(Wealth.Instance.UsePvpTicket(1));   // the first use from full restarts the refill timer
         Assert.False(Wealth.Instance.UsePvpTicket(1));
 
-        Restart();
+        TestGame.Start();
         Wealth.Instance.RefreshPvpTicket();
         Assert.Equal(0, Wealth.Instance.PvpTicket);
     }
@@ -238,7 +219,7 @@ public class ShopAndModeTests : IDisposable
     [Fact]
     public void MailboxPaysAMessageOnceAndDropsExpiredOnes()
     {
-        NewGame();
+        TestGame.NewGame();
         PlayerPrefs.SetString("SAVE_MESSAGE_KEY", MiniJSON.Json.Serialize(new List<object> {
             Mail(1, "Diamond", 30, "1/0/0/0"), Mail(2, "Diamond", 500, "0/0/0/0") }));
         var mail = DH_Singleton<MessageManager>.Instance;
@@ -254,7 +235,7 @@ public class ShopAndModeTests : IDisposable
         Assert.False(paid);
         Assert.Equal(dia + 30, Wealth.Instance.Diamond);
 
-        Restart();
+        TestGame.Start();
         mail.GetMessages(null);
         Assert.False(mail.isNew);
     }
@@ -268,7 +249,7 @@ public class ShopAndModeTests : IDisposable
     [Fact]
     public void PauseSchedulesDaytimeNotificationsAndResumeCancelsThem()
     {
-        NewGame();
+        TestGame.NewGame();
         var service = VoxelBusters.NativePlugins.NPBinding.NotificationService;
         Assert.NotNull(UI_Singleton<UIManager>.Instance);   // the UI root hears pause and resume
         int expected = 0;
@@ -291,7 +272,7 @@ public class ShopAndModeTests : IDisposable
     [Fact]
     public void StandbyModeOpensAfterAnHourWithoutAction()
     {
-        NewGame();
+        TestGame.NewGame();
         var standby = DH_Singleton<StandbyModeManager>.Instance;
         UIManager ui = UI_Singleton<UIManager>.Instance;
         ui.GoBackState();
