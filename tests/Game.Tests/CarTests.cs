@@ -10,20 +10,6 @@ public class CarTests
 {
     static CarManager Cars { get { return CarManager.Instance; } }
 
-    // StandIn.Reset destroys the prefabs the game's asset cache still holds (SoundManager's among them),
-    // which stops GameLayer.Start early; the game's own CleanCached empties that cache first.
-    static void NewGame()
-    {
-        ResourcesManager.CleanCached(AssetManager.AssetBundleType.None);
-        TestGame.NewGame();
-    }
-
-    static void Restart()
-    {
-        ResourcesManager.CleanCached(AssetManager.AssetBundleType.None);
-        TestGame.Start();
-    }
-
     // The scene's normal garage: one layer of car slots in GarageUI, which the stand-in leaves empty.
     static void BuildGarage(int count)
     {
@@ -63,7 +49,7 @@ public class CarTests
     [Fact]
     public void BuyingACarPaysThePriceFillsTheNextSlotAndRaisesThePrice()
     {
-        NewGame();
+        TestGame.NewGame();
         UI_Singleton<GameUI>.Instance.onClickBuyCar();
 
         Assert.Equal(5000 - ConfigTable.BaseCarPurchasePrice, Wealth.Instance.Gold);
@@ -71,7 +57,7 @@ public class CarTests
         Assert.Equal(1, Cars.Cars[1].Data.id);
         Assert.Equal(125, RecordManager.Instance.CarPurchasePrice);
 
-        Restart();
+        TestGame.Start();
         Assert.Equal(4900, Wealth.Instance.Gold);
         Assert.Equal(2, Cars.Cars.Count);
         Assert.Equal(125, RecordManager.Instance.CarPurchasePrice);
@@ -80,7 +66,7 @@ public class CarTests
     [Fact]
     public void ShortGoldOrAFullGarageBuysNothing()
     {
-        NewGame();
+        TestGame.NewGame();
         var game = UI_Singleton<GameUI>.Instance;
         UILabel warning = BuildAlerts()[(int)AlertType.Warning];
         Wealth.Instance.UseGold(Wealth.Instance.Gold - 99);
@@ -102,7 +88,7 @@ public class CarTests
     [Fact]
     public void MergingTwoCarsOfATierLeavesOneOfTheNextTierAndAddsItsExp()
     {
-        NewGame();
+        TestGame.NewGame();
         Car a = Cars.Cars[0], b = Cars.AddCar(1);
         bool tierUp;
         Car merged = Cars.MergeCar(a, b, true, out tierUp);
@@ -112,14 +98,14 @@ public class CarTests
         Assert.Equal(new[] { merged }, Cars.Cars);
         Assert.Equal(CarTable.GetData(2).MergeExp, MRUser.Instance.Exp);
 
-        Restart();
+        TestGame.Start();
         Assert.Equal(2, Cars.Cars.Single().Data.id);
     }
 
     [Fact]
     public void TheLastNormalTierMergesIntoARareCarUnlessTheRareGarageIsFull()
     {
-        NewGame();
+        TestGame.NewGame();
         BuildAlerts();
         bool tierUp;
         Car rare = Cars.MergeCar(Cars.AddCar(10), Cars.AddCar(10), true, out tierUp);
@@ -138,7 +124,7 @@ public class CarTests
     [Fact]
     public void QuickMergeMergesTheLowestTierWithTwoWaitingCars()
     {
-        NewGame();
+        TestGame.NewGame();
         MRUser.Instance.AddGarageSlot(GarageType.Normal);
         Cars.Cars[0].SetStatus(CarStatus.Play);
         foreach (int id in new[] { 1, 2, 2, 10, 10 })
@@ -159,7 +145,7 @@ public class CarTests
     [Fact]
     public void MovedSwappedAndSoldCarsAreSavedAndTheSaleIsPaid()
     {
-        NewGame();
+        TestGame.NewGame();
         Car a = Cars.Cars[0], b = Cars.AddCar(2);
         a.SetSlotIndex(4);
         Cars.SaveCarData();
@@ -168,14 +154,14 @@ public class CarTests
         a.SetSlotIndex(1);
         Cars.SaveCarData();
 
-        Restart();
+        TestGame.Start();
         Assert.Equal(new[] { (1, 1), (2, 4) }, Cars.Cars.Select(c => (c.Data.id, c.SlotIndex)).OrderBy(p => p.Item1));
 
         Car sold = Cars.Cars.First(c => c.Data.id == 2);
         Wealth.Instance.AddGold(sold.Data.SellGold);
         Cars.RemoveCar(sold);
 
-        Restart();
+        TestGame.Start();
         Assert.Equal(5000 + CarTable.GetData(2).SellGold, Wealth.Instance.Gold);
         Assert.Equal(1, Cars.Cars.Single().Data.id);
     }
@@ -183,7 +169,7 @@ public class CarTests
     [Fact]
     public void ARacingCarLapsTheTrackInRouteOrderAndEachLapPaysItsFinishGold()
     {
-        NewGame();
+        TestGame.NewGame();
         // Two straight routes of the selected track: out along x and back.
         var track = StandIn.CreateWithComponent(typeof(TrackObject), "Track").GetComponent<TrackObject>();
         track.ID = TrackManager.Instance.selectTrack.Data.id;
@@ -216,7 +202,7 @@ public class CarTests
     [Fact]
     public void FinishGoldIsTheCarsGoldPlusTheTracksAndDoublesUnderTheDoubleGoldBuff()
     {
-        NewGame();
+        TestGame.NewGame();
         Car car = Cars.Cars[0];
         int gold = car.Gold + TrackManager.Instance.selectTrack.GoldValue;
         Assert.Equal(gold, car.GetTrackFinishGold());
@@ -228,9 +214,9 @@ public class CarTests
     [Fact]
     public void ADueCarBoxDropsIntoAFreeSlotAndOpensIntoACarOfItsRewardList()
     {
-        NewGame();
+        TestGame.NewGame();
         PlayerPrefs.SetString(Config.SAVE_DROP_CAR_BOX_TIME_KEY, DateTime.Now.AddMinutes(-2).ToString());
-        Restart();
+        TestGame.Start();
         BuildGarage(6);
 
         StandIn.Run(Config.DROP_CAR_BOX_NORMAL_TIME_SEC + 1);
@@ -242,7 +228,7 @@ public class CarTests
         Car car = Cars.Cars.Single(c => c.SlotIndex == 1);
         Assert.Contains(car.Data.id, box.Data.RewardCarIDs);
 
-        Restart();
+        TestGame.Start();
         Assert.Empty(CarBoxManager.Instance.CarBoxs);
         Assert.Equal(2, Cars.Cars.Count);
     }
@@ -250,14 +236,14 @@ public class CarTests
     [Fact]
     public void OverflowCarsAndBoxesAreStoredAndLaterDrainedIntoFreeSlots()
     {
-        NewGame();
+        TestGame.NewGame();
         for (int i = 0; i < 4; i++)
             Cars.AddCar(1);
         Assert.Null(Cars.AddCar(3, -1, true));
         Assert.False(CarBoxManager.Instance.AddCarBox(CarBoxTable.GetData(2)));
         Assert.Equal(2, StorageManager.Instance.GetStorageCount());
 
-        Restart();
+        TestGame.Start();
         Assert.Equal(2, StorageManager.Instance.GetStorageCount());
         Cars.RemoveCar(Cars.Cars[4]);
         Cars.RemoveCar(Cars.Cars[3]);
