@@ -3,24 +3,8 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-public class StartAndSettingsTests : IDisposable
+public class StartAndSettingsTests
 {
-    // Between tests: ResourcesManager's static cache keeps prefabs that StandIn.Reset destroys, and a
-    // popup closed by a Reset may open others during the teardown, which then outlive it.
-    static void Clean()
-    {
-        foreach (MonoBehaviour ui in new MonoBehaviour[] { UI_Singleton<UIManager>.Instance, UI_Singleton<BadgeManager>.Instance, UI_Singleton<CasterManager>.Instance })
-            UnityEngine.Object.DestroyImmediate(ui.gameObject);
-        PopupUI.HideAllPopup();
-        ResourcesManager.cachedAsset.Clear();
-    }
-
-    // leaves no popup whose close, in the next test's Reset, would open another
-    public void Dispose() { Clean(); StandIn.Reset(); }
-
-    static GameLayer NewGame() { Clean(); return TestGame.NewGame(); }
-    static GameLayer Restart() { Clean(); return TestGame.Start(); }
-
     // Runs the action with scenes loaded by name as the Host does (the scene's root component is
     // created), steps two frames and gives the root type of the last scene loaded.
     static Type RunScenes(Action action)
@@ -50,7 +34,6 @@ public class StartAndSettingsTests : IDisposable
     [Fact]
     public void SplashLeadsToIntroOnFirstRunThenToTitleAndGame()
     {
-        Clean();
         StandIn.Reset();
         PlayerPrefs.DeleteAll();
         Assert.Equal(typeof(IntroUI), RunScenes(() => SceneManager.LoadScene("Splash")));
@@ -66,7 +49,7 @@ public class StartAndSettingsTests : IDisposable
     [Fact]
     public void BackupRestoresWealthCarsQuestLevelAndSelectedTrack()
     {
-        NewGame();
+        TestGame.NewGame();
         Wealth.Instance.AddGold(12345);
         DH_Singleton<CarManager>.Instance.AddCar(2);
         int cars = DH_Singleton<CarManager>.Instance.GetCarCount(GarageType.Normal, 0);
@@ -77,10 +60,10 @@ public class StartAndSettingsTests : IDisposable
         long gold = Wealth.Instance.Gold;
         string backup = MRUtil.GetDataBackUp();
 
-        NewGame();
+        TestGame.NewGame();
         Assert.NotEqual(gold, Wealth.Instance.Gold);
         MRUtil.LoadBackupData(backup);
-        Restart();
+        TestGame.Start();
         Assert.Equal(gold, Wealth.Instance.Gold);
         Assert.Equal(cars, DH_Singleton<CarManager>.Instance.GetCarCount(GarageType.Normal, 0));
         Assert.Equal(1, DH_Singleton<MRUser>.Instance.Level);
@@ -103,7 +86,7 @@ public class StartAndSettingsTests : IDisposable
     [Fact]
     public void AnalyticsCountersKeepTheirRulesAcrossAReload()
     {
-        NewGame();
+        TestGame.NewGame();
         var analytics = DH_Singleton<AnalyticsManager>.Instance;
         Assert.False(analytics.isValid("login_player_level"));
         Assert.True(analytics.isValid("title_end"));
@@ -111,7 +94,7 @@ public class StartAndSettingsTests : IDisposable
         analytics.Set(AnalyticsDateType.DailyCount, "cash_speed");
         analytics.Set(AnalyticsDateType.DailyCount, "cash_speed");
 
-        Restart();
+        TestGame.Start();
         Assert.False(analytics.isValid("title_end"));
         Assert.True(analytics.isValid("cash_speed"));
         Assert.Equal(2, analytics.Data["cash_speed"].Count);
@@ -121,7 +104,7 @@ public class StartAndSettingsTests : IDisposable
     [Fact]
     public void MusicSoundAndEffectSettingsAreObeyedAndKept()
     {
-        NewGame();
+        TestGame.NewGame();
         var sound = SoundManager.instance;
         Assert.True(sound.bgmSource.isPlaying);
         PlayerPrefsManager.ToggleMusic();
@@ -135,7 +118,7 @@ public class StartAndSettingsTests : IDisposable
         UI_Singleton<CasterManager>.Instance.Show(CasterTiriggerType.EmptyAction);
         Assert.True(string.IsNullOrEmpty(UI_Singleton<CasterManager>.Instance.m_textLabel.text));
 
-        Restart();
+        TestGame.Start();
         Assert.False(PlayerPrefsManager.IsOnMusic());
         Assert.False(PlayerPrefsManager.IsOnSFX());
         Assert.False(SoundManager.instance.bgmSource.isPlaying);
@@ -145,13 +128,13 @@ public class StartAndSettingsTests : IDisposable
     [Fact]
     public void LanguageSwitchesTextsBetweenKoreanAndEnglish()
     {
-        NewGame();
+        TestGame.NewGame();
         LangPack.ChangeLangType(LangPack.LangType.ENG);
         Assert.Equal("The ad could not be loaded.", LangPack.Get("AdLoadFailDesc"));
         LangPack.ChangeLangType(LangPack.LangType.KOR);
         Assert.Equal("광고를 불러오지 못했습니다.", LangPack.Get("AdLoadFailDesc"));
 
-        Restart();
+        TestGame.Start();
         Assert.Equal(LangPack.LangType.KOR, LangPack.langType);
         Assert.Equal("광고를 불러오지 못했습니다.", LangPack.Get("AdLoadFailDesc"));
         Assert.Equal("NoSuchKey", LangPack.Get("NoSuchKey"));
@@ -160,7 +143,7 @@ public class StartAndSettingsTests : IDisposable
     [Fact]
     public void FaqDetailShowsTheAskedEntryInTheChosenLanguage()
     {
-        NewGame();
+        TestGame.NewGame();
         foreach (int id in new[] { 9, 14, 19, 22, 26, 27, FaqTable.FAQ_ID.GEM })
             Assert.NotEqual(string.Empty, FaqTable.GetData(id).descript);
         Assert.Null(FaqTable.GetData(1));
@@ -174,7 +157,7 @@ public class StartAndSettingsTests : IDisposable
     [Fact]
     public void BackKeyClosesTopPopupsThenAsksToQuit()
     {
-        NewGame();
+        TestGame.NewGame();
         Action back = () => { UI_Singleton<UIManager>.Instance.GoBackState(); StandIn.Run(1.1f); };
         Assert.IsType<HelpPopup>(Assert.Single(PopupUI.popupStack));
         back();
@@ -198,7 +181,7 @@ public class StartAndSettingsTests : IDisposable
     [Fact]
     public void CasterShowsForAWhileAndAReadyAchievementLightsItsBadgeUntilClaimed()
     {
-        NewGame();
+        TestGame.NewGame();
         LangPack.ChangeLangType(LangPack.LangType.ENG);
         var caster = UI_Singleton<CasterManager>.Instance;
         caster.Show(CasterTiriggerType.EmptyAction);
@@ -223,7 +206,6 @@ public class StartAndSettingsTests : IDisposable
     [Fact]
     public void PartHelpersWorkOnTitleSceneObjectsAndSignInOncePerDay()
     {
-        Clean();
         StandIn.Reset();
         PlayerPrefs.DeleteAll();
         var title = StandIn.CreateWithComponent(typeof(TitleUI), "Title");
