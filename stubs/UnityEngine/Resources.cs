@@ -14,7 +14,6 @@ namespace UnityEngine
 
 		internal TextAsset(byte[] bytes) { m_bytes = bytes; }
 
-		public byte[] bytes { get { return m_bytes; } }
 		public string text { get { return Encoding.UTF8.GetString(m_bytes).TrimStart('\uFEFF'); } }
 	}
 

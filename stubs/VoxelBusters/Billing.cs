@@ -20,11 +20,6 @@ namespace VoxelBusters.NativePlugins
 		public string ProductIdentifier { get; private set; }
 		// no store answers here, so no price is known
 		public string LocalizedPrice { get; private set; }
-
-		public BillingProduct(string _productIdentifier)
-		{
-			ProductIdentifier = _productIdentifier;
-		}
 	}
 
 	public class BillingTransaction
