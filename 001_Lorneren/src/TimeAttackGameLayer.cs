@@ -290,7 +290,7 @@ public class TimeAttackGameLayer : UI_Singleton<TimeAttackGameLayer>
             if(cObj && pointTransform)
             {
                 // Car 정보 세팅
-                cObj.Play(m_selectTrackObject, car, GetCarSprite(car.Data.IngameSpriteName));
+                cObj.Play(m_selectTrackObject, car, GetCarSprite(car.Data.IngameSpriteName), false);
 
                 // 타임어택 위치 세팅
                 cObj.cacheTransform.position = pointTransform.position;

@@ -1,4 +1,5 @@
 // Stands in for UnityEngine.Resources, TextAsset and AssetBundle: text files under Resources, blank prefabs and art, no bundles.
+// A popup prefab (under MR/Popup/) whose name is no class of its own carries the plain PopupUI, as the game's art-only popups do.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -40,7 +41,8 @@ namespace UnityEngine
 			if (type == typeof(GameObject) || type == typeof(Object) || typeof(Component).IsAssignableFrom(type))
 			{
 				// a prefab carrying the class its name gives, or (asked for a component type) that component
-				Type carried = FindClass(name) ?? (type.IsAbstract || !typeof(Component).IsAssignableFrom(type) ? null : type);
+				Type carried = FindClass(name) ?? (path.StartsWith("MR/Popup/") ? FindClass("PopupUI") : null)
+					?? (type.IsAbstract || !typeof(Component).IsAssignableFrom(type) ? null : type);
 				if (carried == null)
 					return null;
 				if (!s_cache.TryGetValue(path, out Object prefab) || !prefab)

@@ -1,4 +1,4 @@
-// Stands in for VoxelBusters NativePlugins GameServices and LocalUser: sign-in is unavailable and always refused.
+// Stands in for VoxelBusters NativePlugins GameServices and LocalUser: the services answer available, but the player is not signed in and every sign-in is refused.
 using System;
 
 namespace VoxelBusters.NativePlugins
@@ -17,13 +17,13 @@ namespace VoxelBusters.NativePlugins
 		public void Authenticate(Action<bool, string> _onCompletion)
 		{
 			if (_onCompletion != null)
-				_onCompletion(false, GameServices.kUnavailable);
+				_onCompletion(false, GameServices.kNotSignedIn);
 		}
 	}
 
 	public class GameServices
 	{
-		internal const string kUnavailable = "GameServices unavailable";
+		internal const string kNotSignedIn = "not signed in";
 
 		LocalUser m_localUser = new LocalUser();
 
@@ -31,19 +31,19 @@ namespace VoxelBusters.NativePlugins
 
 		public bool IsAvailable()
 		{
-			return false;
+			return true;
 		}
 
 		public void ReportScoreWithGlobalID(string _leaderboardGID, long _score, Action<bool, string> _onCompletion)
 		{
 			if (_onCompletion != null)
-				_onCompletion(false, kUnavailable);
+				_onCompletion(false, kNotSignedIn);
 		}
 
 		public void ShowLeaderboardUIWithGlobalID(string _leaderboardGID, eLeaderboardTimeScope _timeScope, Action<string> _onCompletion)
 		{
 			if (_onCompletion != null)
-				_onCompletion(kUnavailable);
+				_onCompletion(kNotSignedIn);
 		}
 	}
 }

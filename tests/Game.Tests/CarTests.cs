@@ -11,7 +11,7 @@ public class CarTests
     static CarManager Cars { get { return CarManager.Instance; } }
 
     // The scene's normal garage: one layer of car slots in GarageUI, which the stand-in leaves empty.
-    static void BuildGarage(int count)
+    internal static void BuildGarage(int count)
     {
         var layer = StandIn.CreateWithComponent(typeof(GarageLayer), "NormalGarage").GetComponent<GarageLayer>();
         layer.GarageType = GarageType.Normal;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -75,32 +76,64 @@ public class ShopAndModeTests
         Assert.False(DH_Singleton<ShopStorageManager>.Instance.Valid(pack));
     }
 
+    // The upgrade popup's prefab as the game holds it: a tab layer each for racer, parts, team and
+    // other upgrades, each listing its cells.
+    static void BuildUpgradePopup()
+    {
+        var prefab = Resources.Load<GameObject>("MR/Popup/UpgradePopup").GetComponent<UpgradePopup>();
+        Type[] tabs = { typeof(RacerUpgradeLayer), typeof(RacerUprageCell), typeof(PartsUpgradeLayer), typeof(PartsUpagrdeCell),
+            typeof(TeamUpgradeLayer), typeof(TeamUpgradeCell), typeof(OtherUpgradeLayer), typeof(OtherUpgradeCell) };
+        prefab.m_layers = new UpgradeLayer[tabs.Length / 2];
+        for (int i = 0; i < prefab.m_layers.Length; i++)
+        {
+            var go = new GameObject(tabs[2 * i].Name);
+            go.transform.parent = prefab.transform;
+            var list = go.AddComponent<CUIListView>();
+            list.m_ItemPrefab = Resources.Load<GameObject>("UI/" + tabs[2 * i + 1].Name);
+            prefab.m_layers[i] = (UpgradeLayer)go.AddComponent(tabs[2 * i]);
+            tabs[2 * i].GetField("m_ListView").SetValue(prefab.m_layers[i], list);
+        }
+    }
+
+    // The first cell of the tab the popup's menu shows.
+    static T Cell<T>(UpgradePopup popup, int tab) where T : Component
+    {
+        popup.m_menu.OnChange(tab);
+        return popup.GetComponentsInChildren<T>()[0];
+    }
+
     [Fact]
-    public void UpgradesPayAndKeepTheirLevels()
+    public void UpgradesAndGarageSlotsArePaidThroughTheirPopupsAndKept()
     {
         TestGame.NewGame();
-        var parts = Make<PartsUpagrdeCell>();
-        parts.Show(BuffManager.Instance.GetBuff(SkillType.Gear), 0);
-        parts.onClick();   // 500 gold
-        Assert.Equal(4500, Wealth.Instance.Gold);
-
+        PopupUI.HideAllPopup();
         DH_Singleton<CharacterManager>.Instance.AddCharacter(1);
         Wealth.Instance.AddTeamBadge(1, 20);
-        var racer = Make<RacerUprageCell>();
-        racer.Show(CharacterTable.GetData(1), 0);
-        racer.onClickUpgrade();   // 1000 gold and 10 badges
+        BuildUpgradePopup();
+        UI_Singleton<GameUI>.Instance.onClickUpgrade();
+        var popup = (UpgradePopup)PopupUI.popupStack.Last();
+        StandIn.Run(0.6f);
+        Assert.True(UICamera.ValidTouch);
+        Cell<RacerUprageCell>(popup, 0).onClickUpgrade();   // 1000 gold and 10 badges
+        Assert.Equal(4000, Wealth.Instance.Gold);
+        Cell<PartsUpagrdeCell>(popup, 1).onClick();   // gear: 500 gold
         Assert.Equal(3500, Wealth.Instance.Gold);
-
-        var team = Make<TeamUpgradeCell>();
-        team.Show(TeamTable.GetData(1), 0);
-        team.onClick();   // 10 badges
+        Cell<TeamUpgradeCell>(popup, 2).onClick();   // 10 badges
         Assert.Equal(0, Wealth.Instance.GetTeamBadge(1));
 
-        var other = Make<OtherUpgradeCell>();
-        other.Show(BuffManager.Instance.GetBuff(SkillType.AutoFusion), 0);
+        CarTests.BuildGarage(7);
+        CarSlot[] slots = UI_Singleton<GarageUI>.Instance.m_layers[0].m_slots;
+        long dia = Wealth.Instance.Diamond;
+        Action unlock = () => { slots[Array.FindIndex(slots, s => s.isLock)].onClick(); StandIn.Run(0.3f); PopupUI.popupStack.Last().OnClickOK(); StandIn.Run(1f); };
+        unlock();
+        Assert.Equal(dia - ConfigTable.NormalGarageSlotDiaPrice, Wealth.Instance.Diamond);
+        Assert.True(slots[6].isLock);
+
         Wealth.Instance.UseDiamond((int)Wealth.Instance.Diamond);
-        other.onClick();   // no diamonds: refused
-        DH_Singleton<MRUser>.Instance.AddGarageSlot(GarageType.Normal, 0, false);
+        Cell<OtherUpgradeCell>(popup, 3).onClick();   // auto merge, no diamonds: refused
+        unlock();   // refused: the shop is offered instead
+        Assert.Equal(PopupType.ShopInducePopup, PopupUI.popupStack.Last().popupType);
+        Assert.True(slots[6].isLock);
 
         TestGame.Start();
         Assert.Equal(1, BuffManager.Instance.GetBuff(SkillType.Gear).EnchantLevel);
@@ -136,13 +169,29 @@ public class ShopAndModeTests
     }
 
     [Fact]
-    public void CarInfoPopupShowsTheCar()
+    public void ClosingAFirstRareCarsInfoOpensItsUnlockPopupThenTheTimeAttackOpening()
     {
         TestGame.NewGame();
+        PopupUI.HideAllPopup();
+        DH_Singleton<CarManager>.Instance.AddCar(201, -1, true);
         Car car = DH_Singleton<CarManager>.Instance.AddCar(101, -1, true);
-        var popup = (CarInfoPopup)PopupUI.ShowPopup(PopupType.CarInfoPopup, new CarInfoPopupData(car));
+        var popup = (CarInfoPopup)PopupUI.ShowPopup(PopupType.CarInfoPopup, new CarInfoPopupData(car, true));
         Assert.Equal("Blaze Runner", popup.m_carInfoUI.m_nameEngLabel.text);
         Assert.Equal(SkillTable.GetData(car.Data.SkillID).name_eng, popup.m_carInfoUI.m_skillEngNameLabel.text);
+        popup.HideUI();
+        StandIn.Run(1f);
+        var unlock = Assert.IsType<UnlockCarInfoPopup>(Assert.Single(PopupUI.popupStack));
+        Assert.Equal("Blaze Runner", unlock.m_nameEngLabel.text);
+        unlock.HideUI();
+        StandIn.Run(1f);
+        Assert.Empty(PopupUI.popupStack);   // two rare cars: time attack still closed
+
+        car = DH_Singleton<CarManager>.Instance.AddCar(501, -1, true);
+        PopupUI.ShowPopup(PopupType.CarInfoPopup, new CarInfoPopupData(car, true)).HideUI();
+        StandIn.Run(1f);
+        Assert.IsType<UnlockNotTrackCarInfoPopup>(Assert.Single(PopupUI.popupStack)).HideUI();
+        StandIn.Run(1f);
+        Assert.Equal(PopupType.TimeAttackOpenPopup, Assert.Single(PopupUI.popupStack).popupType);
     }
 
     [Fact]
@@ -224,13 +273,19 @@ public class ShopAndModeTests
             Mail(1, "Diamond", 30, "1/0/0/0"), Mail(2, "Diamond", 500, "0/0/0/0") }));
         var mail = DH_Singleton<MessageManager>.Instance;
         long dia = Wealth.Instance.Diamond;
-        mail.GetMessages(null);
-        Assert.Single(mail.Messages);
+        // The mailbox prefab's cell, which the stand-in leaves blank.
+        Resources.Load<GameObject>("MR/Popup/MessagePopup").GetComponent<MessagePopup>().m_grid.scrollViewItem = Resources.Load<GameObject>("UI/MessageCell");
+        UI_Singleton<GameUI>.Instance.onClickMessage();
         Assert.True(mail.isNew);
+        StandIn.Step(1f / 30f);
+        var cell = Assert.Single(PopupUI.popupStack.Last().GetComponentsInChildren<MessageCell>());
+        Assert.Equal("GM", cell.m_senderLabel.text);
 
+        cell.onClick();
+        cell.onClick();
+        Assert.False(cell.m_receiveButtonObject.activeSelf);
+        Assert.Equal(dia + 30, Wealth.Instance.Diamond);
         bool? paid = null;
-        mail.ReceiveMessage(mail.Messages[0], ok => paid = ok);
-        Assert.True(paid);
         mail.ReceiveMessage(mail.Messages[0], ok => paid = ok);
         Assert.False(paid);
         Assert.Equal(dia + 30, Wealth.Instance.Diamond);

@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -81,6 +82,16 @@ public class StartAndSettingsTests
         Assert.False(MRUtil.CheckVersion(current, "1.1.0"));
         Assert.False(MRUtil.CheckVersion(current, "2.0"));
         Assert.True(MRUtil.CheckVersion(current, null));
+
+        // A server answer below its limit: the title asks to update until it is tapped.
+        TestGame.NewGame();
+        var title = new GameObject("Title").AddComponent<TitleUI>();
+        typeof(TitleUI).GetMethod("showUpdatePopup", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(title, new object[] { "1.1.0" });
+        var popup = Assert.IsType<UpdateAlertPopup>(PopupUI.popupStack[PopupUI.popupStack.Count - 1]);
+        Assert.Equal("1.1.0", popup.m_versionLabel.text);
+        title.onClick();
+        StandIn.Run(1f);
+        Assert.DoesNotContain(popup, PopupUI.popupStack);
     }
 
     [Fact]
@@ -165,6 +176,13 @@ public class StartAndSettingsTests
         back();
         Assert.Empty(PopupUI.popupStack);
         Assert.Equal(1, PlayerPrefs.GetInt(Config.SAVE_FIRST_ENTER_GAME_KEY, 0));
+
+        // Ranking asks for a sign-in, which is refused: the indicator goes and the back key works.
+        UI_Singleton<GameUI>.Instance.onClickSetting();
+        ((SettingPopup)PopupUI.popupStack[0]).onClickRanking();
+        Assert.False(CommonIndicatorManager.IsShowIndicator);
+        back();
+        Assert.Empty(PopupUI.popupStack);
 
         back();
         Assert.IsType<QuitPopup>(Assert.Single(PopupUI.popupStack));
