@@ -34,12 +34,12 @@ public class CarTests
         return alerts.m_labels;
     }
 
-    static void SetField(object target, string name, object value)
+    internal static void SetField(object target, string name, object value)
     {
         target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
     }
 
-    static Transform Point(float x, float y)
+    internal static Transform Point(float x, float y)
     {
         var t = new GameObject("Point").transform;
         t.position = new Vector3(x, y, 0f);

@@ -194,30 +194,86 @@ public class ShopAndModeTests
         Assert.Equal(PopupType.TimeAttackOpenPopup, Assert.Single(PopupUI.popupStack).popupType);
     }
 
+    // Parts a scene object or prefab holds as children, which the stand-in leaves out.
+    static T[] Parts<T>(Component parent, int count) where T : Component
+    {
+        var parts = new T[count];
+        for (int i = 0; i < count; i++)
+            (parts[i] = Make<T>()).transform.parent = parent.transform;
+        return parts;
+    }
+
+    static Transform[] Points(params float[] xs)
+    {
+        return Array.ConvertAll(xs, x => CarTests.Point(x, 0f));
+    }
+
     [Fact]
-    public void TimeAttackFloorAdvancesOnAGradedFinish()
+    public void ATimeAttackRaceEndsInItsResultPopupAndAGradedFinishAdvancesTheFloor()
     {
         TestGame.NewGame();
+        PopupUI.HideAllPopup();
         var league = DH_Singleton<TimeAttackLeagueManager>.Instance;
         TimeAttackLeagueData floor = league.GetProgressFloorData();
-        Assert.Equal(1, floor.id);
         Assert.Equal(-1, floor.CheckSuccessGrade(95f));   // slower than every goal time (90/75/60)
         Assert.Equal(0, floor.CheckSuccessGrade(90f));
         Assert.Equal(2, floor.CheckSuccessGrade(60f));
+        foreach (int id in new[] { 101, 201, 501 })
+            DH_Singleton<CarManager>.Instance.AddCar(id, -1, true);
+        UnityEngine.SceneManagement.SceneManager.LoadScene("TimeAttackGameLayer");
+        // The time attack scene: the floor's track (out and back along x), waiting points, car prefab, lights, race UI.
+        var layer = Make<TimeAttackGameLayer>();
+        var track = Make<TrackObject>();
+        track.ID = floor.TimeAttackTrackID;
+        track.StartingPointUI = Make<StartingPointUI>();
+        var routes = Parts<BezierRoute>(track, 2);
+        CarTests.SetField(routes[0], "controlPoints", Points(0, 1 / 3f, 2 / 3f, 1));
+        CarTests.SetField(routes[1], "controlPoints", Points(1, 2 / 3f, 1 / 3f, 0));
+        CarTests.SetField(track, "routes", routes);
+        layer.m_trackObjects = new[] { track };
+        layer.TimeAttackWaitingPoints = Points(-1, -2, -3);
+        layer.m_carPrefabObject = Resources.Load<GameObject>("CarObject");
+        TrafficLightsUI lights = layer.m_trafficLightsUI;
+        lights.m_lightObjects = new[] { new GameObject("Red"), new GameObject("Yellow"), new GameObject("Green") };
+        lights.gameObject.SetActive(false);
+        lights.m_tweenTransform.AddOnFinished(lights.FinishedTweenPosition);
+        var ui = Make<TimeAttackGameUI>();
+        ui.m_timeAttackTimerUI.m_cells = Parts<TimeAttackTimerTrophyCell>(ui, 3);
+        ui.m_lapGrid.scrollViewItem = Resources.Load<GameObject>("LapTimeCell");
+        // The popup prefabs: deck cells, reward cells and a tab of cars per team; the result's trophies.
+        var start = Resources.Load<GameObject>("MR/Popup/TimeAttackStartPopup").GetComponent<TimeAttackStartPopup>();
+        start.m_desckCells = Parts<SelectDeckCarCell>(start, 3);
+        start.m_rewardCell = Parts<TimeAttackRewardCell>(start, 3);
+        start.m_layers = Parts<TimeAttackStartLayer>(start, 3);
+        for (int i = 0; i < 3; i++)
+        {
+            start.m_desckCells[i].Index = i;
+            start.m_rewardCell[i].m_rewardCells = Parts<RewardCell>(start.m_rewardCell[i], 1);
+            start.m_layers[i].TeamID = new[] { 1, 2, 5 }[i];
+            start.m_layers[i].m_grid.scrollViewItem = Resources.Load<GameObject>("TimeAttackStartInventoryCell");
+        }
+        var success = Resources.Load<GameObject>("MR/Popup/TimeAttackResultSuccessPopup").GetComponent<TimeAttackResultSuccessPopup>();
+        success.m_trophySpines = Parts<Spine.Unity.SkeletonAnimation>(success, 3);
 
-        Assert.True(Wealth.Instance.UseTimeAttackTicket(1));
-        Assert.False(Wealth.Instance.UseTimeAttackTicket(1));
-        league.Add(new TimeAttackLeagueStorage(1, CommonMissionStatus.Progress, new List<int> { 101 }));
-        league.EnterTimeAttack();
-        league.Finish(1, -1, CommonMissionStatus.Fail);
-        Assert.Equal(1, league.GetProgressFloorData().id);
-        league.Finish(1, floor.CheckSuccessGrade(70f), CommonMissionStatus.Complete);
+        StandIn.Run(0.5f);
+        var popup = (TimeAttackStartPopup)Assert.Single(PopupUI.popupStack);
+        for (int i = 0; i < 3; i++)
+        {
+            popup.m_menu.OnChange(i);
+            Assert.Single(popup.m_layers[i].GetComponentsInChildren<TimeAttackStartInventoryCell>()).onClick();
+        }
+        popup.onClickStart();
+        StandIn.Run(20f);
+        Assert.Equal("LAP [12f965]6[-]/6", ui.m_lapCountLabel.text);
+        Assert.IsType<TimeAttackResultSuccessPopup>(Assert.Single(PopupUI.popupStack));
+        Assert.Equal(0, StandIn.ExceptionCount);
 
         TestGame.Start();
         Assert.Equal(2, league.GetProgressFloorData().id);
         league.CalculateValidCars();
         Assert.False(league.ValidCar(101));
         Assert.Equal(0, Wealth.Instance.TimeAttackTicket);
+        Assert.False(Wealth.Instance.UseTimeAttackTicket(1));
 
         Wealth.Instance.UseDiamond((int)Wealth.Instance.Diamond);
         Assert.False(Wealth.Instance.ResetTimeAttackTicket());   // no diamonds
