@@ -1,7 +1,7 @@
 /*
  * One inbox message in the mailbox: its sender and text, and a receive button while it is not
- * yet received. A tap receives it through MessageManager, which pays it once; the cell then shows
- * it received.
+ * yet received. A tap receives it through MessageManager, which pays it once and refuses it after
+ * that; the cell then shows it received.
  */
 using UnityEngine;
 
@@ -13,7 +13,6 @@ public class MessageCell : MonoBehaviour
     public GameObject m_receivedObject;
 
     Message m_message;
-    bool m_accepted;
 
     public void Show(Message message)
     {
@@ -34,7 +33,7 @@ public class MessageCell : MonoBehaviour
 
     public void onClick()
     {
-        if (!m_message || m_accepted)
+        if (!m_message)
             return;
 
         SoundManager.instance.PlaySound(SoundManager.SoundType.effect, "btn_main", false);
@@ -50,7 +49,6 @@ public class MessageCell : MonoBehaviour
 
     void setAccepted(bool accepted)
     {
-        m_accepted = accepted;
         if (m_receiveButtonObject)
         {
             m_receiveButtonObject.SetActive(!accepted);

@@ -128,6 +128,14 @@ public class ShopAndModeTests
         unlock();
         Assert.Equal(dia - ConfigTable.NormalGarageSlotDiaPrice, Wealth.Instance.Diamond);
         Assert.True(slots[6].isLock);
+        bool rare = false;   // a team's first rare slot past its three is paid in gold
+        Wealth.Instance.AddGold(ConfigTable.RareGarageSlotGoldPrices[0]);
+        PopupUI.ShowPopup(PopupType.UnlockGarageSlotPopup, new UnlockGarageSlotPopupData(() => rare = true, GarageType.Rare, 1));
+        StandIn.Run(0.3f);
+        PopupUI.popupStack.Last().OnClickOK();
+        StandIn.Run(1f);
+        Assert.True(rare);
+        Assert.Equal(3500, Wealth.Instance.Gold);
 
         Wealth.Instance.UseDiamond((int)Wealth.Instance.Diamond);
         Cell<OtherUpgradeCell>(popup, 3).onClick();   // auto merge, no diamonds: refused
