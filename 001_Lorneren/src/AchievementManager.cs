@@ -60,7 +60,11 @@ public class AchievementManager : DH_Singleton<AchievementManager>
                 // only.
                 foreach (Dictionary<string, object> achievement in achievements)
                 {
-                    m_achievements.Add(new Achievement(achievement));
+                    var loaded = new Achievement(achievement);
+                    if (loaded.Data != null)
+                    {
+                        m_achievements.Add(loaded);
+                    }
                 }
             }
 
@@ -74,7 +78,8 @@ public class AchievementManager : DH_Singleton<AchievementManager>
                     var bExist = false;
                     for (int i = 0; i < m_achievements.Count; i++)
                     {
-                        if(m_achievements[i].Data.Type == datas[j].Type)
+                        if(m_achievements[i].Data.Type == datas[j].Type &&
+                            m_achievements[i].Data.TargetID == datas[j].TargetID)
                         {
                             bExist = true;
                             break;
