@@ -276,6 +276,11 @@ public class AdvertisementManager : UI_Singleton<AdvertisementManager>, ADInterf
     public void OnRewardedAdClosed(string adUnitId)
     {
         ADHelper.Cache("Rewarded");
+        if (!this.isResultRewardVideo && this.m_rewardBasedVideoFinishedCallback != null)
+        {
+            this.m_rewardSuccess = false;
+            base.Invoke("InvokeRewardCallback", 0.1f);
+        }
     }
     public void OnRewardedAdComplete(string adUnitId)
     {
