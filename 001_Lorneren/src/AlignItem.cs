@@ -106,7 +106,7 @@ public class AlignItem : MonoBehaviour
 			switch (this.Type)
 			{
 				case ItemType.Collider:
-					height = colliderCached.bounds.size.y;
+					height = colliderCached ? colliderCached.bounds.size.y : gameObject.GetComponent<BoxCollider2D>().size.y;
 					break;
 				case ItemType.Label:
 					height = gameObject.GetComponent<UILabel>().printedSize.y;
