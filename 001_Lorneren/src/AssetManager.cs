@@ -285,6 +285,7 @@ public class AssetManager : MonoBehaviour {
             System.GC.Collect();
 
             url = null;
+            www.Dispose();
             www = null;
         } else {
             // The data file exists: register the cached file paths
