@@ -53,6 +53,7 @@ public class AutoNguiSpriteAnim : MonoBehaviour
         targetSprite = GetComponent<UISprite>();
 
         currentIndex = 0;
+        m_currentTime = speed / 1000.0f;
         if (defaultSpriteName == string.Empty && spriteList.Length > 0)
         {
             targetSprite.spriteName = prefix + spriteList[currentIndex];
@@ -109,6 +110,7 @@ public class AutoNguiSpriteAnim : MonoBehaviour
     {
         currentIndex = 0;
         m_loopCount = 0;
+        m_currentTime = speed / 1000.0f;
         m_isPlaying = true;
 
         if (isHide)
