@@ -165,9 +165,9 @@ public class AxisControllerBase : MonoBehaviour
     {
         if (checkMultiTouch)
         {
-            // With fewer than two fingers down, the second slot is cleared regardless of its
+            // With no fingers down, the second slot is cleared regardless of its
             // state.
-            if (Input.touchCount < 2)
+            if (Input.touchCount < 1)
                 touchInfos[1].Reset();
 
             bool[] CanUpdate = new bool[] { true, true };
@@ -391,15 +391,15 @@ public class AxisControllerBase : MonoBehaviour
 
     /// <summary>
     /// A release counts as a swipe only if it lasted more than zero and less than SwipeCheckTime
-    /// seconds.
+    /// seconds and a TouchCamera is set.
     /// </summary>
     protected void CheckSwipe(CustomTouchInfo touchInfo)
     {
         float dur = touchInfo.endTime - touchInfo.startTime;
 
-        if (dur > 0 && dur < SwipeCheckTime)
+        if (dur > 0 && dur < SwipeCheckTime && TouchCamera != null)
         {
-            Vector2 swipeDir = AnalyzeSwipe();
+            Vector2 swipeDir = AnalyzeSwipe(touchInfo);
 
             if (swipeDir != Vector2.zero && OnSwipe != null)
             {
@@ -444,11 +444,11 @@ public class AxisControllerBase : MonoBehaviour
     }
 
     /// <summary>
-    /// Uses the first slot's start and current positions and needs a TouchCamera. It returns
+    /// Uses the given slot's start and current positions and needs a TouchCamera. It returns
     /// whichever of up, down, left and right has the largest positive dot product with the drag;
     /// ties keep the earlier one in that order. For example, a drag of (30, -40) gives (0, -1).
     /// </summary>
-    protected Vector2 AnalyzeSwipe()
+    protected Vector2 AnalyzeSwipe(CustomTouchInfo touchInfo)
     {
         Vector3 worldStartPos = TouchCamera.ScreenToWorldPoint(new Vector3(touchInfo.startPos.x, touchInfo.startPos.y, 2));
         Vector3 worldCurrentPos = TouchCamera.ScreenToWorldPoint(new Vector3(touchInfo.currentPos.x, touchInfo.currentPos.y, 2));
