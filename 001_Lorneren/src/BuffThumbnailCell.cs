@@ -30,6 +30,10 @@ public class BuffThumbnailCell : RHMonoBehaviour {
                 // one optional decimal.
                 m_valueLabel.text = string.Format("{0:0.#}%", buff.Skill.Rate * 100f);
             }
+            else if (m_valueLabel)
+            {
+                m_valueLabel.text = string.Empty;
+            }
         }
         else
         {
