@@ -114,11 +114,12 @@ public class CameraFade : MonoBehaviour
         {
             // Apply the current alpha to the current color, then set it
             // 당면한 알파에 color, then 셋 it 의 적용
-            currentQueue.timer += Time.deltaTime;
+            if (Event.current.type == EventType.Repaint)
+                currentQueue.timer += Time.deltaTime;
 
             bool bCycle = false;
-            // OnGUI runs once per GUI event, so the timer above and the delay below advance once
-            // per event. The ratio reaches 1 when timer equals duration.
+            // OnGUI runs once per GUI event, so the timer above and the delay below advance only
+            // on the repaint event. The ratio reaches 1 when timer equals duration.
             float currentAlpha = currentQueue.timer / currentQueue.duration;
             if(currentAlpha >= 1.0f)
             {
@@ -127,7 +128,8 @@ public class CameraFade : MonoBehaviour
 
             if (bCycle)
             {
-                currentQueue.delay -= Time.deltaTime;
+                if (Event.current.type == EventType.Repaint)
+                    currentQueue.delay -= Time.deltaTime;
                 if (currentQueue.delay > 0.0f)
                 {
                     bCycle = false;

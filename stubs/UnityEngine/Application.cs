@@ -83,6 +83,13 @@ namespace UnityEngine
 		public static Touch GetTouch(int index) { throw new ArgumentException("Index out of bounds."); }
 	}
 
+	// nothing draws here: the one GUI event a frame would see is its repaint
+	public class Event
+	{
+		public static Event current { get; } = new Event();
+		public EventType type { get { return EventType.Repaint; } }
+	}
+
 	public static class Time
 	{
 		public static float deltaTime { get; internal set; }

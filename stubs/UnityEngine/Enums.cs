@@ -5,6 +5,8 @@ namespace UnityEngine
 {
 	public enum KeyCode { None = 0, Escape = 27 }
 
+	public enum EventType { Repaint = 7 }
+
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
