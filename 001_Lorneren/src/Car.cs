@@ -253,6 +253,9 @@ public class Car : Nullable
         SlotIndex = 0;
 		if (data)
 		{
+			m_teamBuff = TeamBuffManager.Instance.GetTeamBuff(data.TeamID);
+			if (data.CarStatsType == CarStatsType.Random)
+				m_carStatData = CarStatTable.GetData(data.StatID);
 			var skillData = SkillTable.GetData(data.SkillID);
 			m_skill = skillData ? new Skill(skillData) : null;
 		}
