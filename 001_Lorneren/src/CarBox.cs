@@ -36,8 +36,11 @@ public class CarBox : Nullable
     {
         SlotIndex = (int)(long)dict["SlotIndex"];
         GarageType = (GarageType)(int)(long)dict["GarageType"];      
-        var id = (int)(long)dict["ID"];
-        m_data = CarBoxTable.GetData(id);
+        if (dict.ContainsKey("ID"))
+        {
+            var id = (int)(long)dict["ID"];
+            m_data = CarBoxTable.GetData(id);
+        }
     }
 
     public Dictionary<string, object> getSaveData()
