@@ -1,3 +1,5 @@
+using System.Globalization;
+
 public class CarStatData : RHEntity
 {
     #region PropertyDeclaration
@@ -88,7 +90,7 @@ public class CarStatData : RHEntity
             for (int i = 0; i < s.Length; i++)
             {
                 float j = 0;
-                float.TryParse(s[i], out j);
+                float.TryParse(s[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out j);
                 BaseSpeed[i] = j;
             }
         }
@@ -100,7 +102,7 @@ public class CarStatData : RHEntity
             for (int i = 0; i < s.Length; i++)
             {
                 float j = 0;
-                float.TryParse(s[i], out j);
+                float.TryParse(s[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out j);
                 BaseCornering[i] = j;
             }
         }
@@ -112,7 +114,7 @@ public class CarStatData : RHEntity
             for (int i = 0; i < s.Length; i++)
             {
                 float j = 0;
-                float.TryParse(s[i], out j);
+                float.TryParse(s[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out j);
                 BaseGear[i] = j;
             }
         }
@@ -124,7 +126,7 @@ public class CarStatData : RHEntity
             for (int i = 0; i < s.Length; i++)
             {
                 float j = 0;
-                float.TryParse(s[i], out j);
+                float.TryParse(s[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out j);
                 BaseGold[i] = j;
             }
         }
