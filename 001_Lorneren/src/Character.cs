@@ -130,6 +130,7 @@ public class Character : Nullable
     public void SetEnchantLevel(int level)
     {
         EnchantLevel = level;
+        calculates();
     }
 
     private void calculates()
