@@ -20,13 +20,12 @@ public class CheatPopup : PopupUI
 
     public void onClickCharacterLevel()
     {
-        // An empty field does nothing. Text that fails to parse leaves value at 0, which passes
-        // the 0 to 999 check: typing abc sets every character to level 0 and reports Complete.
+        // An empty field does nothing. Text that fails to parse reports Fail.
         // Values such as 1000 or -1 report Fail.
         if (m_input && 0 < m_input.value.Length)
         {
             int value = 0;
-            int.TryParse(m_input.value, out value);
+            if (!int.TryParse(m_input.value, out value)) value = -1;
 
             if(0 <= value && 1000 > value)
             {
