@@ -56,6 +56,7 @@ public class CommonIndicatorManager : Nullable
     /// </summary>
     public static void HideCompulsion()
     {
+        m_retainCount = 0;
         if( m_popup )
         {
             m_popup.gameObject.SetActive( false );
