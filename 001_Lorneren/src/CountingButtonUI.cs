@@ -61,9 +61,9 @@ public class CountingButtonUI : MonoBehaviour
 
 	void minus()
 	{
-		// A step that would reach or go below Min wraps to Max: with Min 1 and Increment 1, a
-		// count of 2 becomes Max.
-		if(Min >= m_count - Increment )
+		// A step from Min wraps to Max, and any other step stops at Min: with Min 1 and
+		// Increment 1, a count of 2 becomes Min.
+		if(Min >= m_count )
 		{
 			m_count = Max;
 		}
@@ -79,7 +79,7 @@ public class CountingButtonUI : MonoBehaviour
 
 	void plus()
 	{
-		if(Max <= m_count + Increment )
+		if(Max <= m_count )
 		{
 			m_count = Min;
 		}
