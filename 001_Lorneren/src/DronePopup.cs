@@ -20,7 +20,7 @@ public class DronePopup : PopupUI
             objTitle.transform.SetParent(trsTitle.parent);
             objTitle.transform.localPosition = trsTitle.localPosition;
             objTitle.transform.localScale = Vector3.one;
-            objTitle.transform.localRotation = Quaternion.Euler(Vector3.one);
+            objTitle.transform.localRotation = Quaternion.identity;
             UISpriteExt name = objTitle.AddComponent<UISpriteExt>();
             name.AtlasName = "images/img_dronbonus.prefab";
             name.Depth = 1;
