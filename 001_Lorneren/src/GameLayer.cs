@@ -90,6 +90,7 @@ public class GameLayer : UI_Singleton<GameLayer>
 			m_carObjects[i].Hide();
 		}
 		m_playCarCount = 0;
+        PlayRareCarCount = 0;
         DH_Singleton<CarManager>.Instance.ClearCars();
 	}
     #endregion
