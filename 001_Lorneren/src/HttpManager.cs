@@ -227,7 +227,18 @@ public class HttpManager : MonoBehaviour {
 		
 		// Raw bytes take priority over form fields; the form data is sent only when no raw bytes
 		// are set.
-		if(queue.param != null || queue.paramBytes != null || queue.bytes != null)			// 파라미터 타입 인자가 있다면..
+		if(queue.Method == Method.Get && queue.param != null)
+		{
+			var query = new System.Text.StringBuilder();
+			foreach(KeyValuePair<string, string> item in queue.param)
+			{
+				query.Append(query.Length == 0 ? (url.Contains("?") ? "&" : "?") : "&");
+				query.Append(WWW.EscapeURL(item.Key)).Append('=').Append(WWW.EscapeURL(item.Value));
+			}
+			url += query.ToString();
+			www = new WWW(url, null, GetHeader());
+		}
+		else if(queue.param != null || queue.paramBytes != null || queue.bytes != null)			// 파라미터 타입 인자가 있다면..
 		{
 			var wwwForm = new WWWForm();
 			
@@ -253,7 +264,12 @@ public class HttpManager : MonoBehaviour {
 				Log.i( Log.Category.Http, "[HttpManager->_download_7] queue:"+ queue +
 				      " wwwForm.data : "+ wwwForm.data +
 				      " Header : "+ GetHeader());
-				www = new WWW(url, wwwForm.data, GetHeader());
+				var formHeaders = GetHeader();
+				foreach(KeyValuePair<string, string> item in wwwForm.headers)
+				{
+					formHeaders[item.Key] = item.Value;
+				}
+				www = new WWW(url, wwwForm.data, formHeaders);
 			}
 			wwwForm = null;
 		}else {
@@ -292,6 +308,8 @@ public class HttpManager : MonoBehaviour {
                 status = HttpStatus.ServerException;
             else if (timedout)
                 status = HttpStatus.Timeout;
+            else
+                status = HttpStatus.Unknown;
         }
         else if(www.responseHeaders.ContainsKey("SET-COOKIE")) //쿠키를 설정해야하는 경우
         {

@@ -47,6 +47,8 @@ namespace UnityEngine
 		}
 
 		public void Dispose() { }
+
+		public static string EscapeURL(string s) { return Uri.EscapeDataString(s).Replace("%20", "+"); }
 	}
 
 	public class WWWForm
