@@ -107,7 +107,8 @@ public class ImageLoader : MonoBehaviour {
          return;
       }
 
-      m_cacheImageCallback = callback;
+      System.Action previousCallback = m_cacheImageCallback;
+      m_cacheImageCallback = previousCallback == null ? callback : () => { previousCallback(); callback(); };
 
       Instance.StopCoroutine("_display");
       Instance.StopCoroutine("_cacheImages");
@@ -128,7 +129,7 @@ public class ImageLoader : MonoBehaviour {
       }
 
       for (int c = 0; c < maxThreadCount; ++c) {
-         Instance.StartCoroutine(Instance._cacheImages(c));
+         Instance.StartCoroutine("_cacheImages", c);
       }
    }
 
@@ -168,6 +169,7 @@ public class ImageLoader : MonoBehaviour {
 
    private ImageLoader.PhotoQueue m_currentQueue;
    private bool m_isDisplaying;
+   private Coroutine m_displayCoroutine;
    /// <summary>
    /// Handles one request and chains to the next through doDisplay at the end; m_isDisplaying stops
    /// a second _display from starting meanwhile.
@@ -205,9 +207,9 @@ public class ImageLoader : MonoBehaviour {
                newMat = null;
             }
 
-            // loadLocalFile runs when the hashed name is listed as on disk; File.OpenRead throws
-            // if that file is no longer there.
-            if (localFileHashList.Contains(name) == false) {
+            // loadLocalFile runs when the hashed name is listed as on disk and the file is still
+            // there; otherwise the picture is downloaded.
+            if (localFileHashList.Contains(name) == false || File.Exists(getPath() + name) == false) {
                WWW imageHttp = new WWW(url);
                yield return imageHttp;
                if (imageHttp.error == null && ImageLoader.m_cachedTexture.ContainsKey(url) == false) {
@@ -384,8 +386,10 @@ public class ImageLoader : MonoBehaviour {
          List<PhotoQueue> queueList = m_downloadQueue;
          queueList.Remove(item);
 
-         if (item.uiTexture == m_instance.m_currentQueue.uiTexture || item.renderer == m_instance.m_currentQueue.renderer) {
-            StopCoroutine("_display");
+         if (m_isDisplaying && m_currentQueue != null && m_displayCoroutine != null && ((item.uiTexture != null && item.uiTexture == m_currentQueue.uiTexture) || (item.renderer != null && item.renderer == m_currentQueue.renderer))) {
+            StopCoroutine(m_displayCoroutine);
+            m_isDisplaying = false;
+            doDisplay();
          }
       }
    }
@@ -465,7 +469,7 @@ public class ImageLoader : MonoBehaviour {
    private void doDisplay() {
       if (m_isDisplaying == false && m_downloadQueue.Count > 0) {
          m_currentQueue = Dequeue();
-         StartCoroutine(_display(m_currentQueue));
+         m_displayCoroutine = StartCoroutine(_display(m_currentQueue));
       }
    }
 
@@ -508,9 +512,11 @@ public class ImageLoader : MonoBehaviour {
    /// image's real size.
    /// </summary>
    public Texture2D loadLocalFile (string url) {
-      FileStream fileStream = File.OpenRead(getPath() + getName(url));
-      byte[] fileData = new byte[fileStream.Length];
-      fileStream.Read(fileData, 0, (int)fileStream.Length);
+      byte[] fileData;
+      using (FileStream fileStream = File.OpenRead(getPath() + getName(url))) {
+         fileData = new byte[fileStream.Length];
+         fileStream.Read(fileData, 0, (int)fileStream.Length);
+      }
       Texture2D tex = new Texture2D(IMAGE_WIDTH, IMAGE_HEIGHT, TextureFormat.RGBA32, false, false);
       tex.LoadImage(fileData);
 
@@ -532,7 +538,7 @@ public class ImageLoader : MonoBehaviour {
             BinaryWriter binary = new BinaryWriter(fileStream);
             binary.Write(bytes);
             fileStream.Close();
-            localFileHashList.Add(texPath);
+            localFileHashList.Add(hash);
          }
       }
 

@@ -22,6 +22,7 @@ namespace UnityEngine
 		}
 
 		public void StopCoroutine(IEnumerator routine) { StandIn.StopCoroutines(this, c => c.m_routine == routine); }
+		public void StopCoroutine(Coroutine routine) { StandIn.StopCoroutines(this, c => c == routine); }
 		// as Unity: stops only the coroutines started by that name
 		public void StopCoroutine(string methodName) { StandIn.StopCoroutines(this, c => c.m_methodName == methodName); }
 		public void StopAllCoroutines() { StandIn.StopCoroutines(this, c => true); }
