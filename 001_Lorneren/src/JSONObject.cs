@@ -39,9 +39,9 @@ public class JSONObject {
 		if (value == null) {
 			return null;
 		}
-		// Blank lines are dropped. Where NewLine is a bare line feed, a trailing carriage return
-		// stays on each line, and SplitQuotedLine strips it.
-		string[] lines = value.Split (new string[] { System.Environment.NewLine }, System.StringSplitOptions.RemoveEmptyEntries);
+		// Blank lines are dropped. Lines may end in CR LF or a bare line feed, and SplitQuotedLine
+		// strips any stray carriage return.
+		string[] lines = value.Split (new string[] { "\r\n", "\n" }, System.StringSplitOptions.RemoveEmptyEntries);
 
 		// A header and at least one data row are required, and every row must have exactly the
 		// header's field count.
@@ -66,13 +66,13 @@ public class JSONObject {
 				int intVal = 0;
 				float floatVal = 0.0f;
 				bool boolVal = false;
-				// Example: header id,name and row 3,Sword give {"id":3,"name":"Sword"}. The parse
-				// results are thrown away; the tests only decide whether a value is quoted.
-				if (int.TryParse(values[j], out intVal) || float.TryParse(values[j], out floatVal) || bool.TryParse(values[j], out boolVal)) {
+				// Example: header id,name and row 3,Sword give {"id":3,"name":"Sword"}. The tests
+				// decide whether a value is quoted, and a bool is written in lower case.
+				if (int.TryParse(values[j], out intVal) || (float.TryParse(values[j], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out floatVal) && !float.IsNaN(floatVal) && !float.IsInfinity(floatVal)) || bool.TryParse(values[j], out boolVal)) {
 					// Numbers or bools don't need the double quotes
-					sb.Append(values[j]);
+					sb.Append(bool.TryParse(values[j], out boolVal) ? (boolVal ? "true" : "false") : values[j]);
 				} else {
-					sb.Append("\"" + values[j] + "\"");
+					sb.Append(CsvFieldToJson(values[j]));
 				}
 				if (j < values.Length - 1) {
 					sb.Append (",");
@@ -98,7 +98,7 @@ public class JSONObject {
 		if (value == null) {
 			return null;
 		}
-		string[] lines = value.Split (new string[] { System.Environment.NewLine }, System.StringSplitOptions.RemoveEmptyEntries);
+		string[] lines = value.Split (new string[] { "\r\n", "\n" }, System.StringSplitOptions.RemoveEmptyEntries);
 
 		if (lines.Length < 2) {
 			throw new System.Exception ("Must have header line.");
@@ -121,9 +121,9 @@ public class JSONObject {
 				int intVal = 0;
 				float floatVal = 0.0f;
 				bool boolVal = false;
-				if (int.TryParse(values[j], out intVal) || float.TryParse(values[j], out floatVal) || bool.TryParse(values[j], out boolVal)) {
+				if (int.TryParse(values[j], out intVal) || (float.TryParse(values[j], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out floatVal) && !float.IsNaN(floatVal) && !float.IsInfinity(floatVal)) || bool.TryParse(values[j], out boolVal)) {
 					// Numbers or bools don't need the double quotes
-					sb.Append(values[j]);
+					sb.Append(bool.TryParse(values[j], out boolVal) ? (boolVal ? "true" : "false") : values[j]);
 				} else {
 					// Escapes each double quote once, first collapsing an already escaped one so
 					// it is not escaped twice: both 2"x and 2\"x become "2\"x".
@@ -160,6 +160,14 @@ public class JSONObject {
 			elements.Add(m.Value.Replace("\r", string.Empty));
 		}
 		return elements.ToArray();
+	}
+
+	private static string CsvFieldToJson(string field)
+	{
+		if (field.Length >= 2 && field[0] == '"' && field[field.Length - 1] == '"') {
+			field = field.Substring(1, field.Length - 2).Replace("\"\"", "\"");
+		}
+		return "\"" + field.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
 	}
 
 
