@@ -101,7 +101,7 @@ public static class LangPack
 			// Assigning a dictionary marks the table as loaded, so the getter returns it without
 			// reading; assigning null makes the next read reload.
 			isLoadTable = value != null;
-			mDictionary = value;
+			mDictionary = value ?? new Dictionary<string, string>();
 		}
 	}
 
