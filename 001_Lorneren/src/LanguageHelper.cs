@@ -414,13 +414,13 @@ public class LanguageHelper
 		dic.Add ("购买完毕！",	"");
 		
 		dic.Add ("warning", "温馨提示");
-		dic.Add ("sell", "确实");
+		dic.Add ("sell", "出售");
 		dic.Add ("info", "描述");
 		dic.Add ("max", "满级");
 
 		dic.Add ("unlock!", "赛道解锁");
 		dic.Add ("grandprix open!", "大奖赛开启");
-		dic.Add ("time attack [{0}ffffc]open![-]", "大奖赛开启");
+		dic.Add ("time attack [{0}ffffc]open![-]", "挑战赛开启");
 
 		dic.Add ("wing角色进阶开启", "火焰王角色进阶开启");
 		dic.Add ("fairy角色进阶开启", "仙女座角色进阶开启");
