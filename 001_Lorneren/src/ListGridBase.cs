@@ -22,6 +22,7 @@ public abstract class ListGridBase : MonoBehaviour
     /// <summary>リストアイテム</summary>
     public GameObject listItem;
     public GameObject endLineObject;//終了文字
+    private GameObject mEndLineInstance;
 
     protected List<ListObjectBase> mListObjectList = new List<ListObjectBase>();
     protected List<ListObjectBase> mCashListObjectList = new List<ListObjectBase>();
@@ -434,7 +435,7 @@ public abstract class ListGridBase : MonoBehaviour
 	{
         if (mStatus != ListGridBase.Status.Idle || mItemN == 0 || mFirstListObject == null || mLastListObject == null || list == null || list.Count == 0)
         {
-			this.setData(list);
+			this.setData(list ?? new List<ListDataBase>(), Mathf.Max(index, 0));
             return;
 		}
 
@@ -799,7 +800,8 @@ public abstract class ListGridBase : MonoBehaviour
             {//縦向きに通る場合
                 if (endLineObject != null)
                 {
-                    var obj = UnityEngine.Object.Instantiate(endLineObject) as GameObject;
+                    var obj = mEndLineInstance != null ? mEndLineInstance : UnityEngine.Object.Instantiate(endLineObject) as GameObject;
+                    mEndLineInstance = obj;
                     var trans = obj.transform;
                     trans.parent = transform;
                     trans.localScale = Vector3.one;
@@ -807,7 +809,8 @@ public abstract class ListGridBase : MonoBehaviour
                 }
             }else{
                 if(endLineObject != null){
-                    var obj = UnityEngine.Object.Instantiate(endLineObject) as GameObject;
+                    var obj = mEndLineInstance != null ? mEndLineInstance : UnityEngine.Object.Instantiate(endLineObject) as GameObject;
+                    mEndLineInstance = obj;
                     var trans = obj.transform;
                     trans.parent = transform;
                     trans.localScale = Vector3.one;
