@@ -51,8 +51,13 @@ namespace Lorneren
                 FileInfo fi = new FileInfo(fullPath);
                 if (fi != null && fi.Exists)
                 {
-                    Debug.Log("text : " + fi.OpenText().ReadToEnd());
-                    Import(new JSONObject(fi.OpenText().ReadToEnd()));
+                    string text;
+                    using (var reader = fi.OpenText())
+                    {
+                        text = reader.ReadToEnd();
+                    }
+                    Debug.Log("text : " + text);
+                    Import(new JSONObject(text));
                 }
             }
             else
