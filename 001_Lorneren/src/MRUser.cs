@@ -501,7 +501,7 @@ public class MRUser : DH_Singleton<MRUser> {
             }
         }
 
-        HighGoldPerSec = v;
+        HighGoldPerSec = PlayerPrefs.GetFloat(Config.SAVE_GAIN_GOLD_PER_SEC, v);
     }
 
     Action<bool> m_reportLeaderBoardFinishCallback;
