@@ -437,25 +437,23 @@ public class MRUtil {
 	#region 버전검사
 	public static bool CheckVersion(string current, string limit)
 	{
-		var cur_version = parseVersion(current);
-		var limit_version = parseVersion(limit);
-
-		return cur_version >= limit_version;
+		return compareVersion(current, limit) >= 0;
 	}
 
-	private static float parseVersion(string s)
+	private static int compareVersion(string a, string b)
 	{
-		var version = 0f;
-		if (s != null && s.Contains("."))
+		var pa = (a != null && a.Contains(".")) ? a.Split('.') : new string[0];
+		var pb = (b != null && b.Contains(".")) ? b.Split('.') : new string[0];
+		for (int i = 0; i < Mathf.Max(pa.Length, pb.Length); ++i)
 		{
-			var index = s.IndexOf(".");
-			var version_s = new System.Text.StringBuilder();
-			version_s.Append(s.Substring(0, index+1));
-			version_s.Append(s.Substring(index + 1).Replace(".", string.Empty));
-			float.TryParse(version_s.ToString(), out version);
+			int x = 0, y = 0;
+			if (i < pa.Length) int.TryParse(pa[i], out x);
+			if (i < pb.Length) int.TryParse(pb[i], out y);
+			if (x != y) return x.CompareTo(y);
 		}
-		return version;
+		return 0;
 	}
+
 	#endregion
 
 	//백업용 데이터
@@ -891,7 +889,7 @@ public class MRUtil {
 		for (int i=0;i<PvpNpcTable.Datas.Count;++i)
 		{
 			var value = new Dictionary<string, object>();
-			value.Add("uid", string.Format("PvpNpc_{0}", i));
+			value.Add("uid", string.Format("PvpNpc__{0}", i));
 			value.Add("nickName", PvpNpcTable.Datas[i].Nickname);
 			value.Add("pvpInfo", CreatePvpNpcPvpInfo(PvpNpcTable.Datas[i]));
 			value.Add("score", PvpNpcTable.Datas[i].Trophy);
@@ -913,9 +911,9 @@ public class MRUtil {
 
 	public static void DeletePvpNpcs()
 	{
-		for (int i = 0; i < 10; ++i)
+		for (int i = 0; i < PvpNpcTable.Datas.Count; ++i)
 		{
-			MRWWW.instance.Send(Config.URL_PVP_DELETE_NPC, new Dictionary<string, object>() { { "uid", string.Format("PvpNpc_{0}", i) } }, null);
+			MRWWW.instance.Send(Config.URL_PVP_DELETE_NPC, new Dictionary<string, object>() { { "uid", string.Format("PvpNpc__{0}", i) } }, null);
 		}
 	}
 
@@ -1028,6 +1026,10 @@ public class MRUtil {
 						PvpFindEnemy(myScore, false, finishedCallback);
 					}
 				}
+            }
+            else if (null != finishedCallback)
+            {
+                finishedCallback(false, null);
             }
         });
         m_pvpFindEnemyCount++;
