@@ -79,6 +79,7 @@ public class MRWWW : MonoBehaviour
                     } else {
                         Debug.Log("Sign-In Failed with error " + _error);
                         CommonIndicatorManager.Hide();
+                        if (callback != null) callback(false, null);
                     }
                     NPBinding.GameServices.LocalUser.Authenticate(null);
                 });
@@ -90,14 +91,15 @@ public class MRWWW : MonoBehaviour
         }
         else
         {
+            CommonIndicatorManager.Hide();
+            if (callback != null) callback(false, null);
             return false;
         }
     }
 
     private void _send(string URL, Dictionary<string, object> paramData, Action<bool, JSONObject> callback)
     {
-        if (paramData == null)
-            paramData = new Dictionary<string, object>();
+        paramData = paramData == null ? new Dictionary<string, object>() : new Dictionary<string, object>(paramData);
 
         paramData.Add("game", Config.GAME_NAME);
         if (paramData.ContainsKey("uid") == false && NPBinding.GameServices.LocalUser.IsAuthenticated) {
@@ -133,6 +135,7 @@ public class MRWWW : MonoBehaviour
         if (www.error != null)
         {
             Debug.LogError("web.error=" + www.error);
+            www.Dispose();
             if (callback != null) callback(false, null);
             Invoke("AlertServerConnectError", 0.0f);
             yield break;
@@ -140,6 +143,7 @@ public class MRWWW : MonoBehaviour
 
         var decriptData = (byte[])null;
         var responseString = www.text;
+        www.Dispose();
         var isValid = responseString.IsValidBase64String();
         try 
         {
@@ -168,7 +172,8 @@ public class MRWWW : MonoBehaviour
             catch
             {
                 if (isValid == false) {
-                    throw new Exception();
+                    if (callback != null) callback(false, null);
+                    yield break;
                 }
 
                 responseString = responseString.Base64Decode();
