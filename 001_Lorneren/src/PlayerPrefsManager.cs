@@ -199,7 +199,7 @@ public class PlayerPrefsManager
     {
         showTimeForCRM = showTIme;
         // Saved in the same 14-digit layout that the getters parse.
-        PlayerPrefs.SetString("showTimeForCRM", showTIme.ToString("yyyyMMddHHmmss"));
+        PlayerPrefs.SetString("showTimeForCRM", showTIme.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture));
     }
 
     public static int GetSelectSlotNumber()
@@ -220,7 +220,7 @@ public class PlayerPrefsManager
     public static void SetShowTimeForAD(System.DateTime showTIme)
     {
         showTimeForAD = showTIme;
-        PlayerPrefs.SetString("showTimeForAD", showTIme.ToString("yyyyMMddHHmmss"));
+        PlayerPrefs.SetString("showTimeForAD", showTIme.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture));
     }
 
     /// <summary>
@@ -248,7 +248,7 @@ public class PlayerPrefsManager
     public static void SetLangType(int langType)
     {
         PlayerPrefs.SetInt("LangType", langType);
-        langType = 0;
+        PlayerPrefsManager.langType = langType;
     }
 
     public static bool IsOnMusic()
