@@ -461,6 +461,8 @@ public class PopupUI : MonoBehaviour
             //스택에 널이 들어가는 현상 방지
             if (s_popupStack.Contains(null))
                 s_popupStack.RemoveAll(item => item == null);
+            if (s_popupStack.Count == 0)
+                return;
 
             go = s_popupStack[s_popupStack.Count - 1];// peek();
             go.HideUI();
