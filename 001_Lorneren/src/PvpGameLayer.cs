@@ -285,11 +285,13 @@ public class PvpGameLayer : MonoBehaviour
 
 		MRWWW.instance.Send (Config.URL_PVP_RESULT, new Dictionary<string, object> () { { "result", win ? 1 : 0 } }, (success, json) =>
 		{
+			var shown = false;
 			if (success && json != null && json.Get ("success") != null && json.GetBoolean ("success") && json.Get ("result") != null)
 			{
 				var result = json.GetJSONObject ("result");
 				if (result != null)
 				{
+					shown = true;
 					int winningStreak = 0;
 					if (result.Get ("score") != null)
 					{
@@ -328,6 +330,11 @@ public class PvpGameLayer : MonoBehaviour
 						Wealth.Instance.AddTeamBadge(Config.CONST_NIGHTMARE_TEAM_ID, ConfigTable.PvpRewardNightmareTeamBadgeLose);
 					}
 				}
+			}
+			if (!shown)
+			{
+				this.Reset ();
+				this.showPvpStartPopup ();
 			}
 			UICamera.ValidTouch = true;
 		});
