@@ -6,7 +6,7 @@ public class PvpMyTrophyUI : MonoBehaviour
 
     //=================================================================================================================
 
-    void Start()
+    void OnEnable()
     {
         PvpManager.OnChangePvpScore += MRUser_OnChangePvpScore;
 
