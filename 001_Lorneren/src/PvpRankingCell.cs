@@ -58,9 +58,10 @@ public class PvpRankingCell : RHMonoBehaviour
         {
             if (m_pvpRank.Decks == null)
             {
+                var pvpRank = m_pvpRank;
                 MRWWW.instance.Send(Config.URL_GET_PVPINFO, new System.Collections.Generic.Dictionary<string, object>()
                 {
-                    { "uid", m_pvpRank.uid }
+                    { "uid", pvpRank.uid }
                 },
                 (success, json) =>
                 {
@@ -74,9 +75,9 @@ public class PvpRankingCell : RHMonoBehaviour
                         if (result != null
                             && result.Get("pvpInfo") != null)
                         {
-                            m_pvpRank.SetDecks(result.GetString("pvpInfo"));
+                            pvpRank.SetDecks(result.GetString("pvpInfo"));
 
-                            var popupData = new PvpUserInfoPopupData(m_pvpRank);
+                            var popupData = new PvpUserInfoPopupData(pvpRank);
                             PopupUI.ShowPopup(PopupType.PvpUserInfoPopup, popupData, null, null, true);
                         }
                     }
