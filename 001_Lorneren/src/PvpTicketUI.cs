@@ -14,7 +14,6 @@ public class PvpTicketUI : RHMonoBehaviour
 
 	void Start()
 	{
-		Wealth.Instance.ChangePvpTicket += Instance_ChangePvpTicket;
 		
 		if(m_timerUI)
 		{
@@ -28,6 +27,12 @@ public class PvpTicketUI : RHMonoBehaviour
 			});
 		}
 		
+		Instance_ChangePvpTicket();
+	}
+	
+	void OnEnable()
+	{
+		Wealth.Instance.ChangePvpTicket += Instance_ChangePvpTicket;
 		Instance_ChangePvpTicket();
 	}
 	
