@@ -54,18 +54,24 @@ namespace SGuard
 
 		public T ConvertInt16(byte[] acBuff)
 		{
+			if( typeof( T ).Equals( typeof( char ) ) )
+				return (T)Convert.ChangeType( BitConverter.ToUInt16( acBuff, 0 ), typeof( T ) );
 			return (T)Convert.ChangeType( BitConverter.ToInt16( acBuff, 0 ), typeof( T ) );
 		}
 
 
 		public T ConvertInt32(byte[] acBuff)
 		{
+			if( typeof( T ).Equals( typeof( uint ) ) )
+				return (T)Convert.ChangeType( BitConverter.ToUInt32( acBuff, 0 ), typeof( T ) );
 			return (T)Convert.ChangeType( BitConverter.ToInt32( acBuff, 0 ), typeof( T ) );
 		}
 
 
 		public T ConvertInt64(byte[] acBuff)
 		{
+			if( typeof( T ).Equals( typeof( ulong ) ) )
+				return (T)Convert.ChangeType( BitConverter.ToUInt64( acBuff, 0 ), typeof( T ) );
 			return (T)Convert.ChangeType( BitConverter.ToInt64( acBuff, 0 ), typeof( T ) );
 		}
 
@@ -91,6 +97,8 @@ namespace SGuard
 					else
 					{
 						// for single byte
+						if( typeof( T ).Equals( typeof( sbyte ) ) )
+							return (T)Convert.ChangeType( (sbyte)acBuff[ 0 ], typeof( T ) );
 						return ConvertInt16( acBuff );
 					}
 				case 2:
@@ -140,7 +148,7 @@ namespace SGuard
 
 			byte[] acBuff;
 
-			// Integers are widened to long first. For an int of -1 all eight bytes are 0xFF, only
+			// Integers are widened to 64 bits first. For an int of -1 all eight bytes are 0xFF, only
 			// the first four are kept, and ToInt32 reads them back as -1.
 			if( typeof( T ).Equals( typeof( float ) ) )
 			{
@@ -155,7 +163,10 @@ namespace SGuard
 			else
 			{
 				// for integer 
-				acBuff = BitConverter.GetBytes( Convert.ToInt64( value ) );
+				if( typeof( T ).Equals( typeof( ulong ) ) )
+					acBuff = BitConverter.GetBytes( Convert.ToUInt64( value ) );
+				else
+					acBuff = BitConverter.GetBytes( Convert.ToInt64( value ) );
 			}
 
 			return SetValue( acBuff, acBuff.Length );
