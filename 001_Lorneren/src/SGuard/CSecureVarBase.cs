@@ -2,7 +2,7 @@
  * Keeps one value scrambled across 20 byte slots. Each write XORs the bytes with a random
  * per-instance key into a newly chosen slot, then restores the previous slot to its random filler,
  * so the real bytes move around in memory. A read finds the active slot and XORs the key back out.
- * While NotifyEvent is enabled, writes also keep a copy under a second key, and reads compare
+ * Writes also keep a copy under a second key, and while NotifyEvent is enabled reads compare
  * against that copy.
  */
 using System;
@@ -131,7 +131,7 @@ namespace SGuard
 		//-------------------------------------
 		protected void GetValue( byte [] pBuff, int nBuffSize )
 		{
-			if( nBuffSize == 0 || ( nBuffSize > 8 && m_nTypeSize > nBuffSize ) )
+			if( nBuffSize == 0 || m_nTypeSize > 8 || ( nBuffSize > 8 && m_nTypeSize > nBuffSize ) )
 				return;
 
 			int nCurrIndex = GetCurrentStrgIndex();
@@ -285,9 +285,8 @@ namespace SGuard
 			//-------------------------------------
 			// Verification
 			//-------------------------------------
-			if( NotifyEvent.bEnable == true )
 			{
-				// The check copy is written only while verification is enabled.
+				// The check copy is written on every write so it is ready once verification is enabled.
 				SetIntegrityCheckValue( nSaveIndex );
 			}
 
