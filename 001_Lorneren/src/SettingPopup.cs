@@ -233,6 +233,10 @@ public class SettingPopup : PopupUI
         } );
       }
     }
+    else
+    {
+      CommonIndicatorManager.Hide( 1 );
+    }
   }
 
   void reposrtScroe()
