@@ -75,6 +75,8 @@ public class ShopData : RHEntity
 		InappIdAos = data.GetString("InappIdAos");
 		InappIdIos = data.GetString("InappIdIos");
 		IconFileName = data.GetString( "IconFileName" );
+    if ( RewardPoolID != data.GetInt( "RewardPoolID" ) )
+      m_rewardPoolData = null;
     RewardPoolID = data.GetInt( "RewardPoolID" );
     IconScale = data.GetFloat( "IconScale" );
     AdId = data.GetInt("AdId");
