@@ -23,7 +23,7 @@ public class ShopPopup : PopupUI
             obj.transform.SetParent(title.parent);
             obj.transform.localPosition = new Vector3(0f, -427f, 0f);
             obj.transform.localScale = Vector3.one;
-            obj.transform.localRotation = Quaternion.Euler(Vector3.one);
+            obj.transform.localRotation = Quaternion.identity;
 
             var sprite = obj.AddComponent<UISpriteExt>();
             sprite.AtlasName = "images/img_shop.prefab";
