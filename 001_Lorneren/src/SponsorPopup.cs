@@ -21,7 +21,7 @@ public class SponsorPopup : PopupUI
             iconObj.transform.SetParent(titleTf.parent);
             iconObj.transform.localPosition = titleTf.localPosition;
             iconObj.transform.localScale = Vector3.one;
-            iconObj.transform.localRotation = Quaternion.Euler(Vector3.one);
+            iconObj.transform.localRotation = Quaternion.identity;
             UISpriteExt uiSpriteExt = iconObj.AddComponent<UISpriteExt>();
 
             uiSpriteExt.AtlasName = "images/img_sponsor.prefab";
