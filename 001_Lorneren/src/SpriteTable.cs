@@ -157,7 +157,7 @@ public class SpriteTable : MonoBehaviour {
             break;
             case Align.Left:
             {
-                singleWidth = lastItem.Width / 2.0f;
+                singleWidth = lastItem != null ? lastItem.Width / 2.0f : 0.0f;
                 transform.localPosition = new Vector3((m_totalWidth - singleWidth) * xScale + defaultLocalPosition.x, transform.localPosition.y, transform.localPosition.z);
             }
             break;
