@@ -129,7 +129,7 @@ public class StatCell : MonoBehaviour
 
             if (m_nextBarSprite)
             {
-                m_nextBarSprite.fillAmount = (nextValue - MinValue) / MaxValue;
+                m_nextBarSprite.fillAmount = (Mathf.Min(m_nextElValue, m_nextValue) - MinValue) / MaxValue;
             }
 
             if (m_nextValue <= m_nextElValue)
