@@ -41,7 +41,7 @@ public class TeamBuffManager : DH_Singleton<TeamBuffManager>
             }
         }
 
-        if (TeamTable.Datas.Count == m_teamBuffs.Count) return;
+        if (TeamTable.Datas.Count == m_teamBuffs.Count && TeamTable.Datas.TrueForAll(d => m_teamBuffs.ContainsKey(d.id))) return;
 
         List<TeamData> datas = TeamTable.Datas;
 
