@@ -360,6 +360,8 @@ public class TimeAttackGameLayer : UI_Singleton<TimeAttackGameLayer>
 
                 m_deckCarObjects.Remove(index);
             }
+
+            m_deckCars.Remove(index);
         }
     }
 
