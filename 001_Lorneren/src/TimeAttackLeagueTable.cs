@@ -62,6 +62,7 @@ public class TimeAttackLeagueData : RHEntity
         {
             var split = data.GetString("TrackGoalCounts").Split('/');
             TrackGoalCounts = new int[split.Length];
+            m_totalLapCount = -1;
             for (int ii = 0; ii < split.Length; ++ii)
             {
                 int value = 0;
@@ -384,6 +385,7 @@ public class TimeAttackLeagueTable : Lorneren.DataTable
         }
 
         Datas.Clear();
+        m_lastTimeAttackLeagueData = null;
 
         for (int i = 0; i < datas.Count; ++i)
         {
