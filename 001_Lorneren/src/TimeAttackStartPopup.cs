@@ -418,7 +418,10 @@ public class TimeAttackStartPopup : PopupUI
 	{
 		foreach(KeyValuePair<int, Car> car in m_selectDeckCars)
 		{
-			car.Value.SetExtraTeamBuff( !m_teamBuff || m_teamBuff.TeamData.id != car.Value.Data.TeamID ? null : m_teamBuff);
+			if(car.Value)
+			{
+				car.Value.SetExtraTeamBuff( !m_teamBuff || m_teamBuff.TeamData.id != car.Value.Data.TeamID ? null : m_teamBuff);
+			}
 		}
 
 		if(m_popupData && m_popupData.timeAttackLeagueData)
