@@ -12,10 +12,15 @@ public class TimeAttackTicketUI : RHMonoBehaviour
 	public Vector3	m_timerPosition		= Vector3.zero;
 	#endregion Inspector
 
-	void Start()
+	void OnEnable()
 	{
 		Wealth.Instance.ChangeTimeAttackTicket 			+= Instance_ChangeTimeAttackTicket;
 
+		Instance_ChangeTimeAttackTicket();
+	}
+
+	void Start()
+	{
 		if(m_timerUI)
 		{
 			m_timerUI.setTextType(TimerUI.TextType.HHMMSS);
