@@ -46,7 +46,7 @@ public class TimeAttackTimerUI : MonoBehaviour
 	{
 		m_selectCellIndex = index;
 
-		if(0 < index && m_cells.Length > index)
+		if(0 <= index && m_cells.Length > index)
 		{
 			m_cells[index].Select();
 		}
