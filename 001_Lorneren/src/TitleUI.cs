@@ -56,6 +56,10 @@ public class TitleUI : MonoBehaviour {
                             }
                         }
                     }
+                    else
+                    {
+                        valid = true;
+                    }
                 }
                 else
                 {
@@ -73,7 +77,7 @@ public class TitleUI : MonoBehaviour {
             child.transform.SetParent(gameObject.transform);
             child.transform.localPosition = new Vector3(0, 400, 0);
             child.transform.localScale = Vector3.one;
-            child.transform.localRotation = Quaternion.Euler(Vector3.one);
+            child.transform.localRotation = Quaternion.identity;
 
             var label = child.AddComponent<UISpriteExt>();
             label.AtlasName = "images/img_logo.prefab";
