@@ -61,6 +61,8 @@ public class Typewriter : MonoBehaviour
 	/// </summary>
 	public void Skip()
 	{
+		typewriterText = wholeText;
+		currentIndex = wholeText.Length;
 		if (m_label)
 		{
 			m_label.text = wholeText;
