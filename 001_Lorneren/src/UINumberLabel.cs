@@ -68,7 +68,9 @@ public class UINumberLabel : MonoBehaviour {
 	public int intLen(int i){
 		if (i == 0)
 			return 1;
-		return (int)(Mathf.Floor(Mathf.Log10(i))+1);
+		int len = 0;
+		while (i > 0) { i /= 10; len++; }
+		return len;
 	}
 
 	private void ReDraw(){
