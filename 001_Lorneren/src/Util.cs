@@ -176,7 +176,13 @@ public class Util
 	
 	public static string getRandString( int min, int max = -1 )
 	{
-		string value = string.Format("{0}", (int)(Rand()*99999));
+		int length = ( max != -1 && min <= max ) ? Rand( min, max ) : min;
+		StringBuilder sb = new StringBuilder();
+		for( int i = 0; i < length; i++ )
+		{
+			sb.Append( Rand( 0, 9 ) );
+		}
+		string value = sb.ToString();
 
 		return value;
 		
@@ -198,8 +204,8 @@ public class Util
 		System.Random rand = new System.Random();
 		for( int i= min; i<max; i++ )
 		{
-			int nPosition = rand.Next( 0, max-min );
-			value += source[i + nPosition];
+			int nPosition = rand.Next( 0, source.Length );
+			value += source[nPosition];
 		}
 		
 		return value;
@@ -844,8 +850,8 @@ public class Util
 		
 		foreach( string kv in kvMap)
 		{
-			string[] kvArr = kv.Split('=');
-			m_response_data.Add( kvArr[0], kvArr[1]);
+			string[] kvArr = kv.Split( new char[] { '=' }, 2 );
+			m_response_data[ kvArr[0] ] = kvArr.Length > 1 ? kvArr[1] : string.Empty;
 		}
 	}
 	
@@ -924,7 +930,7 @@ public class Util
 		// END with AA==, CCC=, [a-z][A-Z][0-9]+/
 		// rfc2045
 
-        MatchCollection matches = Regex.Matches ( text.Trim () , @"(?:[A-Za-z0-9+/]{4})*(?:[A-Za-z0-9+/]{2}==|[A-Za-z0-9+/]{3}=|[A-Za-z0-9+/]{4})$" );
+        MatchCollection matches = Regex.Matches ( text.Trim () , @"^(?:[A-Za-z0-9+/]{4})*(?:[A-Za-z0-9+/]{2}==|[A-Za-z0-9+/]{3}=|[A-Za-z0-9+/]{4})$" );
         return matches.Count > 0;
     }
 
@@ -963,7 +969,7 @@ public class Util
     {
         if (mat2 != null)
         {
-            mat2.mainTexture = new Texture2D(1,1);
+            mat2.mainTexture = null;
             Resources.UnloadAsset(tex2);
             Resources.UnloadAsset(mat2);
         }
