@@ -39,7 +39,10 @@ public class WealthUI : MonoBehaviour
         UpdateGoldLabel();
 	    UpdateDiamondlLabel();
 		UpdateGemLabel();
+	}
 
+    void OnEnable()
+    {
         Wealth.Instance.ChangeGold += Instance_ChangeGold;
         Wealth.Instance.ChangeDiamond += Instance_ChangeDiamond;
 		Wealth.Instance.ChangeGem += Instance_ChangeGem;
