@@ -125,7 +125,7 @@ public class WinningPost : RHMonoBehaviour
                 var teamBadge = DH_Singleton<TrackManager>.Instance.selectTrack.TeamBadgeValue;
 
                 if(DH_Singleton<TrackManager>.Instance.selectTrack.Data.TrackBuffType == TrackBuffType.AllRandom) {
-                    teamID = TeamTable.Datas[UnityEngine.Random.Range(0, TeamTable.Datas.Count - 1)].id;
+                    teamID = TeamTable.Datas[UnityEngine.Random.Range(0, TeamTable.Datas.Count)].id;
                 }
                 else if (car.Data.TeamID == DH_Singleton<TrackManager>.Instance.selectTrack.Data.TeamID) {
                     teamBadge = Mathf.FloorToInt(teamBadge * 1.2f);
