@@ -19,7 +19,7 @@ public class dhDragScriptUpdate : RHMonoBehaviour
     {
         if (Input.GetMouseButton(0) && mStatus == CommonStatus.Play )
         { 
-            var curPos = Input.GetTouch(0).position;
+            var curPos = Input.mousePosition;
             Vector3 curScreenPoint = new Vector3(curPos.x, curPos.y, scrSpace.z);
 
             Vector3 curPosition = Camera.main.ScreenToWorldPoint(curScreenPoint) + offset;
