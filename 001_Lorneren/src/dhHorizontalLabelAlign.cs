@@ -23,10 +23,10 @@ public class dhHorizontalLabelAlign : MonoBehaviour {
 		
 		cur -= Margin;
 		
-		if (side == Side.Center) {
+		if (side != Side.Left) {
 			for(int i=0; i<m_labels.Length; i++) {
 				Vector3 vec = m_labels[i].cachedTransform.localPosition;
-				vec.x -= cur * .5f; 
+				vec.x -= side == Side.Center ? cur * .5f : cur; 
 				m_labels[i].cachedTransform.localPosition = vec;
 			}
 		}
