@@ -29,6 +29,7 @@ public class dhLabelRolling : MonoBehaviour {
 	
 	IEnumerator UpdateMoveToTime(int _pos) {
 		float fEndValue = m_fValue[_pos];
+		long lEndValue = m_fValue[_pos];
 		
 		float fValue = float.Parse(m_Label[_pos].text.Split('/')[0].Replace(",", string.Empty));
 		float fDistance = Abs(fValue - fEndValue);
@@ -46,7 +47,7 @@ public class dhLabelRolling : MonoBehaviour {
 			}
 			else
 			{
-				m_Label[_pos].text = string.Format((m_isComma)?"{0:###,#0}":"{0}", (int)fValue);
+				m_Label[_pos].text = string.Format((m_isComma)?"{0:###,#0}":"{0}", (long)fValue);
 			}
 
 			if (fTime < 0.0f) {
@@ -59,11 +60,11 @@ public class dhLabelRolling : MonoBehaviour {
 		
 		if (callback!=null)
 		{
-			m_Label[_pos].text = callback((int)fEndValue);	
+			m_Label[_pos].text = callback((int)lEndValue);	
 		}
 		else
 		{
-			m_Label[_pos].text = string.Format((m_isComma)?"{0:###,#0}":"{0}", (int)fEndValue);
+			m_Label[_pos].text = string.Format((m_isComma)?"{0:###,#0}":"{0}", lEndValue);
 		}
 	}
 	
