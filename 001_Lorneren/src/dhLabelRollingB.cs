@@ -36,7 +36,7 @@ public class dhLabelRollingB : MonoBehaviour {
 			{
 				if((bool)m_label)
 				{
-					m_label.text = string.Format (StringFormat, m_preValue + m_increment);
+					m_label.text = string.Format (StringFormat, m_preValue + (long)m_increment);
 				}
 			}
 			else
@@ -56,7 +56,7 @@ public class dhLabelRollingB : MonoBehaviour {
 			{
 				if((bool)m_label)
 				{
-					m_label.text = string.Format (StringFormat, m_preValue + m_increment);
+					m_label.text = string.Format (StringFormat, m_preValue + (long)m_increment);
 				}
 			}
 			else
