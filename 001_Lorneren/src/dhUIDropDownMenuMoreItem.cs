@@ -20,11 +20,10 @@ public class dhUIDropDownMenuMoreItem : MonoBehaviour {
 
 	public void rotationIcon(dhUIDropDownMenu.Status status) {
 		if (m_rotationIconSprite) {
-			m_rotationIconSprite.transform.localRotation = new Quaternion(
-				m_rotationIconSprite.transform.localRotation.x, 
-				m_rotationIconSprite.transform.localRotation.y, 
-				(status == dhUIDropDownMenu.Status.Show ? 180.0f : 0.0f),
-				m_rotationIconSprite.transform.localRotation.w);
+			m_rotationIconSprite.transform.localRotation = Quaternion.Euler(
+				m_rotationIconSprite.transform.localEulerAngles.x, 
+				m_rotationIconSprite.transform.localEulerAngles.y, 
+				(status == dhUIDropDownMenu.Status.Show ? 180.0f : 0.0f));
 		}
 
 	}

@@ -14,6 +14,7 @@ namespace UnityEngine
 		public Vector3 localPosition { get; set; } = Vector3.zero;
 		public Quaternion localRotation { get; set; } = Quaternion.identity;
 		public Vector3 localScale { get; set; } = Vector3.one;
+		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } }
 
 		public Transform parent { get { return m_parent; } set { SetParent(value); } }
 		public int childCount { get { return m_children.Count; } }
