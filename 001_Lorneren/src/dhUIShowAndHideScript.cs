@@ -16,7 +16,7 @@ public class dhUIShowAndHideScript : MonoBehaviour
 
 		if(m_tweenPosition) {
 			m_tweenPosition.from = new Vector3(0, -40, 0);
-			m_tweenPosition.to = Vector3.one;
+			m_tweenPosition.to = Vector3.zero;
 
 			m_tweenPosition.Play();
 		}
@@ -29,7 +29,7 @@ public class dhUIShowAndHideScript : MonoBehaviour
 		}
 
 		if(m_tweenPosition) {
-			m_tweenPosition.from = Vector3.one;
+			m_tweenPosition.from = Vector3.zero;
 			m_tweenPosition.to = new Vector3(0, 40, 0);
 
 			m_tweenPosition.Play();
