@@ -21,7 +21,7 @@ public class dhUIWidgetAlign : MonoBehaviour
 
 		if (m_count != 1 && m_count > count)
 		{
-			for (int i = m_count - count - 1; 0 <= i; --i)
+			for (int i = m_count - Mathf.Max(count, 1) - 1; 0 <= i; --i)
 			{
 				DestroyImmediate(m_objects[i].gameObject);
 				m_objects.RemoveAt(i);
