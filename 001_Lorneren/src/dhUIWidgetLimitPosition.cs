@@ -77,6 +77,11 @@ public class dhUIWidgetLimitPosition : MonoBehaviour
 
 		
 		cachedTransform.localPosition = new Vector3(Mathf.Clamp(cachedTransform.localPosition.x + m_moveSpeed.x, minX, maxX), cachedTransform.localPosition.y, cachedTransform.localPosition.z);
+
+		if (isPressed)
+		{
+			m_moveSpeed = Vector2.zero;
+		}
 	}
 
 	void OnPress(bool isPressed)
