@@ -65,7 +65,7 @@ public class AssetBundleExt
             Debug.Log("Ext asset not found: name = " + name);
             return;
         }
-        T asset = (T)System.Convert.ChangeType(obj, typeof(T));
+        T asset = (T)(object)obj;
         if (cb != null)
         {
             cb(asset);
@@ -104,11 +104,16 @@ public class AssetBundleExt
                     {
                         if (cb != null) cb(bundle);
                     }
+                    else
+                    {
+                        if (cb != null) cb(null);
+                    }
                 }
                 else
                 {
                     if (cb != null) cb(null);
                 }
+                www.Dispose();
                 _loading = false;
                 yield break;
             }
