@@ -42,7 +42,7 @@ public class JNIHelper
         {
             using (AndroidJavaClass clazz = new AndroidJavaClass(className))
             {
-                clazz.Call(methodName, ins, args);
+                ((AndroidJavaObject)ins).Call(methodName, args);
             }
         }
     }
@@ -54,7 +54,7 @@ public class JNIHelper
         {
             using (AndroidJavaClass clazz = new AndroidJavaClass(className))
             {
-                obj = clazz.Call<T>(methodName, ins, args);
+                obj = ((AndroidJavaObject)ins).Call<T>(methodName, args);
             }
         }
         else

@@ -10,6 +10,7 @@ namespace UnityEngine
 		internal static Exception NoJava() { return new Exception("JNI: no Java VM; AndroidJavaObject works only on Android"); }
 
 		public T Call<T>(string methodName, params object[] args) { throw NoJava(); }
+		public void Call(string methodName, params object[] args) { throw NoJava(); }
 		public void Dispose() { }
 	}
 
@@ -17,7 +18,6 @@ namespace UnityEngine
 	{
 		public AndroidJavaClass(string className) { }
 
-		public void Call(string methodName, params object[] args) { throw NoJava(); }
 		public void CallStatic(string methodName, params object[] args) { throw NoJava(); }
 		public T CallStatic<T>(string methodName, params object[] args) { throw NoJava(); }
 		public T GetStatic<T>(string methodName) { throw NoJava(); }
