@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 
@@ -75,7 +76,7 @@ public class CarBoxData : RHEntity
             for (var i = 0; i < rateArr.Length; ++i)
             {
                 var rate = 0f;
-                float.TryParse(rateArr[i], out rate);
+                float.TryParse(rateArr[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out rate);
                 BaseRewardCarRates[i] = rate;
             }
         }

@@ -9,6 +9,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Lorneren;
 using UnityEngine;
 
@@ -101,11 +102,11 @@ public class ConfigTable : DataTableSingle
 			// "12/x/14" gives {12, 0, 14}. The matching Rates array must not be longer than this
 			// one, because the draws index both arrays with the same i.
 			if ( data.Get("MergeRareCarIds") != null ) { string[] strArr = data.GetString( "MergeRareCarIds" ).Split(new char[]{'/'}); MergeRareCarIds = new int[strArr.Length]; for ( int i = 0; i < strArr.Length; ++i ) { int temp = 0; int.TryParse( strArr[ i ], out temp ); MergeRareCarIds[ i ] = temp; } }
-			if ( data.Get("MergeRareCarRates") != null ) { string[] strArr = data.GetString( "MergeRareCarRates" ).Split(new char[]{'/'}); MergeRareCarRates = new float[strArr.Length]; for ( int i = 0; i < strArr.Length; ++i ) { float temp = 0; float.TryParse( strArr[ i ], out temp ); MergeRareCarRates[ i ] = temp; } }
+			if ( data.Get("MergeRareCarRates") != null ) { string[] strArr = data.GetString( "MergeRareCarRates" ).Split(new char[]{'/'}); MergeRareCarRates = new float[strArr.Length]; for ( int i = 0; i < strArr.Length; ++i ) { float temp = 0; float.TryParse( strArr[ i ], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out temp ); MergeRareCarRates[ i ] = temp; } }
 
 			// Used only for the very first merge on a device; see GetMergeRareCarID.
 			if ( data.Get("FirstMergeRareCarIds") != null ) { string[] strArr = data.GetString( "FirstMergeRareCarIds" ).Split(new char[]{'/'}); FirstMergeRareCarIds = new int[strArr.Length]; for ( int i = 0; i < strArr.Length; ++i ) { int temp = 0; int.TryParse( strArr[ i ], out temp ); FirstMergeRareCarIds[ i ] = temp; } }
-			if ( data.Get("FirstMergeRareCarRates") != null ) { string[] strArr = data.GetString( "FirstMergeRareCarRates" ).Split(new char[]{'/'}); FirstMergeRareCarRates = new float[strArr.Length]; for ( int i = 0; i < strArr.Length; ++i ) { float temp = 0; float.TryParse( strArr[ i ], out temp ); FirstMergeRareCarRates[ i ] = temp; } }
+			if ( data.Get("FirstMergeRareCarRates") != null ) { string[] strArr = data.GetString( "FirstMergeRareCarRates" ).Split(new char[]{'/'}); FirstMergeRareCarRates = new float[strArr.Length]; for ( int i = 0; i < strArr.Length; ++i ) { float temp = 0; float.TryParse( strArr[ i ], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out temp ); FirstMergeRareCarRates[ i ] = temp; } }
 
 			DropCarBoxNormalRate = data.GetFloat( "DropCarBoxNormalRate" );
 			DropCarBoxRareRate = data.GetFloat( "DropCarBoxRareRate" );
@@ -120,13 +121,13 @@ public class ConfigTable : DataTableSingle
 			MaxCharacterEnchant = data.GetInt("MaxCharacterEnchant");
 			
 			if ( data.Get("DroneGoldBuffTimes") != null ) { string str = data.GetString( "DroneGoldBuffTimes" ); string[] strArr = str.Split(new char[]{'/'}); DroneGoldBuffTimes = new int[strArr.Length]; for ( int i = 0; i < strArr.Length; ++i ) { int temp = 0; int.TryParse( strArr[ i ], out temp ); DroneGoldBuffTimes[ i ] = temp; } }
-			if ( data.Get("DroneGoldBuffTimeRates") != null ) { string str = data.GetString( "DroneGoldBuffTimeRates" ); string[] strArr = str.Split(new char[]{'/'}); DroneGoldBuffTimeRates = new float[strArr.Length]; for ( int i = 0; i < strArr.Length; ++i ) { float temp = 0; float.TryParse( strArr[ i ], out temp ); DroneGoldBuffTimeRates[ i ] = temp; } }
+			if ( data.Get("DroneGoldBuffTimeRates") != null ) { string str = data.GetString( "DroneGoldBuffTimeRates" ); string[] strArr = str.Split(new char[]{'/'}); DroneGoldBuffTimeRates = new float[strArr.Length]; for ( int i = 0; i < strArr.Length; ++i ) { float temp = 0; float.TryParse( strArr[ i ], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out temp ); DroneGoldBuffTimeRates[ i ] = temp; } }
 			
 			if ( data.Get("SponsorLowDropCarIds") != null ) { string str = data.GetString( "SponsorLowDropCarIds" ); string[] strArr = str.Split(new char[]{'/'}); SponsorLowDropCarIds = new int[strArr.Length]; for ( int i = 0; i < strArr.Length; ++i ) { int temp = 0; int.TryParse( strArr[ i ], out temp ); SponsorLowDropCarIds[ i ] = temp; } }
-			if ( data.Get("SponsorLowDropCarRates") != null ) { string str = data.GetString( "SponsorLowDropCarRates" ); string[] strArr = str.Split(new char[]{'/'}); SponsorLowDropCarRates = new float[strArr.Length]; for ( int i = 0; i < strArr.Length; ++i ) { float temp = 0; float.TryParse( strArr[ i ], out temp ); SponsorLowDropCarRates[ i ] = temp; } }
+			if ( data.Get("SponsorLowDropCarRates") != null ) { string str = data.GetString( "SponsorLowDropCarRates" ); string[] strArr = str.Split(new char[]{'/'}); SponsorLowDropCarRates = new float[strArr.Length]; for ( int i = 0; i < strArr.Length; ++i ) { float temp = 0; float.TryParse( strArr[ i ], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out temp ); SponsorLowDropCarRates[ i ] = temp; } }
 			
 			if ( data.Get("SponsorHighDropCarIds") != null ) { string str = data.GetString( "SponsorHighDropCarIds" ); string[] strArr = str.Split(new char[]{'/'}); SponsorHighDropCarIds = new int[strArr.Length]; for ( int i = 0; i < strArr.Length; ++i ) { int temp = 0; int.TryParse( strArr[ i ], out temp ); SponsorHighDropCarIds[ i ] = temp; } }
-			if ( data.Get("SponsorHighDropCarRates") != null ) { string str = data.GetString( "SponsorHighDropCarRates" ); string[] strArr = str.Split(new char[]{'/'}); SponsorHighDropCarRates = new float[strArr.Length]; for ( int i = 0; i < strArr.Length; ++i ) { float temp = 0; float.TryParse( strArr[ i ], out temp ); SponsorHighDropCarRates[ i ] = temp; } }
+			if ( data.Get("SponsorHighDropCarRates") != null ) { string str = data.GetString( "SponsorHighDropCarRates" ); string[] strArr = str.Split(new char[]{'/'}); SponsorHighDropCarRates = new float[strArr.Length]; for ( int i = 0; i < strArr.Length; ++i ) { float temp = 0; float.TryParse( strArr[ i ], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out temp ); SponsorHighDropCarRates[ i ] = temp; } }
 			
 			if ( data.Get("AttendanceRewardPoolIds") != null ) { string[] strArr = data.GetString( "AttendanceRewardPoolIds" ).Split(new char[]{'/'}); AttendanceRewardPoolIds = new int[strArr.Length]; for ( int i = 0; i < strArr.Length; ++i ) { int temp = 0; int.TryParse( strArr[ i ], out temp ); AttendanceRewardPoolIds[ i ] = temp; } }
 			
@@ -143,7 +144,7 @@ public class ConfigTable : DataTableSingle
 			TimeAttackTicketResetPrice = data.GetInt( "TimeAttackTicketResetPrice" );
 
 			if ( data.Get("MergeRareRandomStatGrades") != null ) { string[] strArr = data.GetString( "MergeRareRandomStatGrades" ).Split(new char[]{'/'}); MergeRareRandomStatGrades = new int[strArr.Length]; for ( int i = 0; i < strArr.Length; ++i ) { int temp = 0; int.TryParse( strArr[ i ], out temp ); MergeRareRandomStatGrades[ i ] = temp; } }
-			if ( data.Get("MergeRareRandomStatGradeRates") != null ) { string[] strArr = data.GetString( "MergeRareRandomStatGradeRates" ).Split(new char[]{'/'}); MergeRareRandomStatGradeRates = new float[strArr.Length]; for ( int i = 0; i < strArr.Length; ++i ) { float temp = 0; float.TryParse( strArr[ i ], out temp ); MergeRareRandomStatGradeRates[ i ] = temp; } }
+			if ( data.Get("MergeRareRandomStatGradeRates") != null ) { string[] strArr = data.GetString( "MergeRareRandomStatGradeRates" ).Split(new char[]{'/'}); MergeRareRandomStatGradeRates = new float[strArr.Length]; for ( int i = 0; i < strArr.Length; ++i ) { float temp = 0; float.TryParse( strArr[ i ], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out temp ); MergeRareRandomStatGradeRates[ i ] = temp; } }
 
 			// Cleared first so that inserting the record again cannot hit a duplicate key on Add.
 			// Grades whose column is missing get no entry, and later draws for those grades return
@@ -157,7 +158,7 @@ public class ConfigTable : DataTableSingle
 					// unparsable pieces becoming 0.
 					string[] strArr = data.GetString( m_mergeStatGradeRateStrs[i] ).Split(new char[]{'/'});
 					float[] rates = new float[strArr.Length];
-					for ( int j = 0; j < strArr.Length; ++j ) { float temp = 0; float.TryParse( strArr[ j ], out temp ); rates[ j ] = temp; }
+					for ( int j = 0; j < strArr.Length; ++j ) { float temp = 0; float.TryParse( strArr[ j ], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out temp ); rates[ j ] = temp; }
 					MergeStatGradeRates.Add(i+1, rates);
 				}
 			}

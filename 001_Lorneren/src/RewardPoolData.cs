@@ -125,7 +125,7 @@ public class RewardPoolData : RHEntity
 
             for (int i = 0; i < arr.Length; i++)
             {
-                RewardRates[i] = float.Parse(arr[i]);
+                RewardRates[i] = float.Parse(arr[i], System.Globalization.CultureInfo.InvariantCulture);
             }
         }
 

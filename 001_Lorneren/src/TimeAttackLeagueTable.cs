@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 public class TimeAttackLeagueData : RHEntity
@@ -79,7 +80,7 @@ public class TimeAttackLeagueData : RHEntity
             for (int ii = 0; ii < split.Length; ++ii)
             {
                 float value = 0;
-                float.TryParse(split[ii], out value);
+                float.TryParse(split[ii], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value);
                 GoalTimes[ii] = value;
             }
         }
