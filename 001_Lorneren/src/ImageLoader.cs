@@ -152,6 +152,7 @@ public class ImageLoader : MonoBehaviour {
                if (www.error == null && ImageLoader.m_cachedTexture.ContainsKey(url) == false) {
                   ImageLoader.m_cachedTexture.Add(url, saveFile(url, www.texture));
                }
+               www.Dispose();
                www = null;
             } else {
                ImageLoader.m_cachedTexture.Add(url, loadLocalFile(url));
@@ -215,6 +216,7 @@ public class ImageLoader : MonoBehaviour {
                if (imageHttp.error == null && ImageLoader.m_cachedTexture.ContainsKey(url) == false) {
                   ImageLoader.m_cachedTexture.Add(url, saveFile(url, imageHttp.texture));
                }
+               imageHttp.Dispose();
                imageHttp = null;
             } else {
                ImageLoader.m_cachedTexture.Add(url, loadLocalFile(url));

@@ -226,5 +226,6 @@ public class MRWWW : MonoBehaviour
 
         if (callback != null)
             callback(www.text.Length > 1, www.text);
+        www.Dispose();
     }
 }
