@@ -90,6 +90,12 @@ public class ProgressTests
         // an hour at the least gold per second (1) and the offline buff's base rate 0.1
         Assert.Equal(360, GoldAfterAway(TimeSpan.FromHours(1)));
         Assert.False(User.ValidOfflineReward());
+
+        // the rate kept for the reward is the highest reached, through a drop and a smaller rise
+        User.SaveHighGoldPerSec(50f);
+        User.SaveHighGoldPerSec(10f);
+        User.SaveHighGoldPerSec(30f);
+        Assert.Equal(50f, User.HighGoldPerSec);
     }
 
     [Fact]
@@ -226,6 +232,9 @@ public class ProgressTests
         achievements.OnAllRewardAchievements();
         Assert.Equal(diamond + 10, Wealth.Diamond);
 
+        // the save still holds an achievement that the table no longer has
+        string saved = PlayerPrefs.GetString(Config.SAVE_ACHIEVEMENTS_KEY, "[]");
+        PlayerPrefs.SetString(Config.SAVE_ACHIEVEMENTS_KEY, "[{\"ID\":999,\"Value\":0,\"Level\":0,\"Status\":\"Progress\"}," + saved.Substring(1));
         TestGame.Start();
         Achievement buyer = DH_Singleton<AchievementManager>.Instance.Datas.Single(a => a.Data.Type == AchievementType.CarPurchase);
         Assert.Equal(60, buyer.GetGoal());

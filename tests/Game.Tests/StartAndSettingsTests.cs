@@ -82,6 +82,7 @@ public class StartAndSettingsTests
         Assert.False(MRUtil.CheckVersion(current, "1.1.0"));
         Assert.False(MRUtil.CheckVersion(current, "2.0"));
         Assert.True(MRUtil.CheckVersion(current, null));
+        Assert.True(MRUtil.CheckVersion("1.0.10", current));
 
         // A server answer below its limit: the title asks to update until it is tapped.
         TestGame.NewGame();
