@@ -40,10 +40,7 @@ public class JNIHelper
     {
         if (Application.platform == RuntimePlatform.Android)
         {
-            using (AndroidJavaClass clazz = new AndroidJavaClass(className))
-            {
-                ((AndroidJavaObject)ins).Call(methodName, args);
-            }
+            ((AndroidJavaObject)ins).Call(methodName, args);
         }
     }
 
@@ -52,10 +49,7 @@ public class JNIHelper
         T obj = default(T);
         if (Application.platform == RuntimePlatform.Android)
         {
-            using (AndroidJavaClass clazz = new AndroidJavaClass(className))
-            {
-                obj = ((AndroidJavaObject)ins).Call<T>(methodName, args);
-            }
+            obj = ((AndroidJavaObject)ins).Call<T>(methodName, args);
         }
         else
         {
