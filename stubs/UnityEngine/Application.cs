@@ -1,4 +1,4 @@
-// Stands in for Unity's Application, SystemInfo, Screen, Input (no input) and Time (advanced by StandIn.Step).
+// Stands in for Unity's Application, SystemInfo, Screen, Input (no input), Event (a frame's repaint) and Time (advanced by StandIn.Step).
 using System;
 using System.Globalization;
 using System.IO;
