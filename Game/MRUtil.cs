@@ -1063,7 +1063,7 @@ public class MRUtil {
 					}
 					if (getResult.Get("winningStreak") != null)
 					{
-						PvpManager.PVP_SCORE = getResult.GetInt("winningStreak");
+						PvpManager.WINNIG_STREAK = getResult.GetInt("winningStreak");
 					}
 				}
 			}
