@@ -364,7 +364,7 @@ public class Car : Nullable
     public Dictionary<string, object> getSaveData(bool isCharacter = false)
     {
         Dictionary<string, object> dict = new Dictionary<string, object>();
-        dict.Add("ID", Data.id);
+        dict.Add("ID", Data ? Data.id : 0);
         dict.Add("SlotIndex", SlotIndex);
         dict.Add("UniqueKey", UniqueKey);
         dict.Add("StatGrade", StatGrade);

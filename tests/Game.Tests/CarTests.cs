@@ -164,6 +164,13 @@ public class CarTests
         TestGame.Start();
         Assert.Equal(5000 + CarTable.GetData(2).SellGold, Wealth.Instance.Gold);
         Assert.Equal(1, Cars.Cars.Single().Data.id);
+
+        // the save still holds a car that the table no longer has
+        PlayerPrefs.SetString(Config.SAVE_CAR_KEY, "[{\"ID\":999,\"SlotIndex\":3,\"UniqueKey\":99,\"StatGrade\":-1}," + PlayerPrefs.GetString(Config.SAVE_CAR_KEY).Substring(1));
+        TestGame.Start();
+        Cars.SaveCarData();
+        TestGame.Start();
+        Assert.Equal(1, Cars.Cars.Single(c => c.Data).Data.id);
     }
 
     [Fact]
