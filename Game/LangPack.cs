@@ -380,13 +380,16 @@ public static class LangPack
 
         if ( mDictionary.TryGetValue( key, out val ) )
         {
-			// The fixed word replacements below apply to the result in every language.
 			var str = Util.GetUTF16Encoding( val );
 
-			str = str.Replace("Cash", "点券");
-			str = str.Replace("cash", "点券");
+			// The fixed word replacements below apply to Simplified Chinese text only.
+			if (langType == LangType.CHI_S)
+			{
+				str = str.Replace("Cash", "点券");
+				str = str.Replace("cash", "点券");
 
-			str = str.Replace("EXP", "经验值");
+				str = str.Replace("EXP", "经验值");
+			}
 
 			return str;
         }
