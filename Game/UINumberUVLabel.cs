@@ -144,18 +144,6 @@ public class UINumberUVLabel : MonoBehaviour {
 				if (i == prefixCnt && IsUseFrontIcon) {
 					switch(type){
 					case 0:
-						backFontOffsets = offset;
-						break;
-					case 1:
-						backFontOffsets_type2 = offset;
-						break;
-					case 2:
-						backFontOffsets_type3 = offset;
-						break;
-					}
-				} else if (i == maxCnt + prefixCnt - 1 && IsUseBackIcon) {
-					switch(type){
-					case 0:
 						frontFontOffsets = offset;
 						break;
 					case 1:
@@ -163,6 +151,18 @@ public class UINumberUVLabel : MonoBehaviour {
 						break;
 					case 2:
 						frontFontOffsets_type3 = offset;
+						break;
+					}
+				} else if (i == maxCnt + prefixCnt - 1 && IsUseBackIcon) {
+					switch(type){
+					case 0:
+						backFontOffsets = offset;
+						break;
+					case 1:
+						backFontOffsets_type2 = offset;
+						break;
+					case 2:
+						backFontOffsets_type3 = offset;
 						break;
 					}
 				} else {
