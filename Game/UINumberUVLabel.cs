@@ -293,6 +293,7 @@ public class UINumberUVLabel : MonoBehaviour {
 				break;
 			}
 
+			m_appliedValue = -1;
 			ReDraw ();
 		}
 	}
