@@ -227,10 +227,11 @@ public class AssetManager : MonoBehaviour {
                 fs.Close();
 
                 if (assetRef.assetType == AssetType.AssetBundle) {
-                    // Unit bundles: register each unit file in the unit folder
+                    // Unit bundles: unzip the archive into the unit folder and register each unit file
                     if( assetRef.assetName == "prefab_unit" )
                     {
                         var sourcePath = System.IO.Path.Combine( this.m_assetPath, assetRef.assetName );
+                        System.IO.Compression.ZipFile.ExtractToDirectory( downPath.ToString(), sourcePath, true );
                         PlayerPrefsManager.IsUnzipUnitAsset = true;
                         var files = System.IO.Directory.GetFiles( sourcePath );
                         foreach (var file in files)
@@ -305,6 +306,7 @@ public class AssetManager : MonoBehaviour {
                             deleteFiles = null;
                         }
 
+                        System.IO.Compression.ZipFile.ExtractToDirectory( downPath.ToString(), sourcePath, true );
                         PlayerPrefsManager.IsUnzipUnitAsset = true;
                     }
                     
